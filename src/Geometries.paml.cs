@@ -1,0 +1,91 @@
+namespace CompiledAvaloniaXaml
+{
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+    public partial class CompiledStyles
+    {
+        /// <summary>
+        /// Fills an existing dictionary with the shared icon geometries, registered under fixed
+        /// keys. The caller owns the dictionary and its lifetime.
+        /// </summary>
+        static public void Populate(global::System.IServiceProvider @__avalonia_service_provider_temp, global::Avalonia.Controls.ResourceDictionary __rootInstance)
+        {
+            // All factories below capture this one context, so its service provider, singleton
+            // array and base URI serve every geometry whenever it is built. The base URI is what
+            // relative references inside the resource markup resolve against.
+            var __xamlIlContext = new global::XamlIlContext.Context<global::Avalonia.Controls.ResourceDictionary>(@__avalonia_service_provider_temp, new object[] { global::CompiledAvaloniaXaml.CompiledStyles.SingletonHolder.Singleton }, @"avares://GARVEDOR.Ava.Visuals/Themes/Geometries.axaml");
+            // The root must be set on the context before any deferred factory can run, because the
+            // factories resolve their root through this same context object.
+            __xamlIlContext.RootObject = __rootInstance;
+            __xamlIlContext.IntermediateRoot = __rootInstance;
+            global::Avalonia.Controls.ResourceDictionary __XamlIlRoot = __rootInstance;
+            // Each AddDeferred call stores only a factory, so the geometry for this key is built
+            // on its first lookup rather than during Populate. Keys are matched by exact string,
+            // so renaming one breaks every lookup that uses the old name.
+            __rootInstance.AddDeferred(@"MinimizeIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_18.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"MaximizeIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_19.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"ArrowLeftIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_20.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"ArrowUpIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_21.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"ArrowRightIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_22.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"ArrowDownIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_23.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"EmptyArrowLeftIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_24.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"EmptyArrowUpIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_25.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"EmptyArrowRightIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_26.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"EmptyArrowDownIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_27.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"RestoreIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_28.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"CloseIcon",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_29.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"Pencil",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_30.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"BorderTop",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_31.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"BorderBottom",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_32.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"BorderLeft",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_33.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"BorderRight",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_34.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"LockClosed",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_35.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"LockOpen",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_36.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"Anchor",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_37.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"Plus",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_38.Build, __xamlIlContext));
+            __rootInstance.AddDeferred(@"CheckMark",
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_39.Build, __xamlIlContext));
+            // A name scope is attached only when the root is a styled element. For any other root
+            // this block is skipped, but the scope below is still completed.
+            if (__XamlIlRoot is global::Avalonia.StyledElement ___styled_element___rootInstance)
+            {
+                global::Avalonia.Controls.NameScope.SetNameScope(___styled_element___rootInstance, __xamlIlContext.AvaloniaNameScope);
+            }
+            // Completing the scope ends name registration for this load, so any names must be
+            // registered before this call.
+            __xamlIlContext.AvaloniaNameScope.Complete();
+            return;
+        }
+        /// <summary>
+        /// Builds a fresh dictionary on each call and populates it. The instance is not cached
+        /// here, so two calls give two separate dictionaries, each with its own lazily built
+        /// geometries.
+        /// </summary>
+        static public global::Avalonia.Controls.ResourceDictionary Create(global::System.IServiceProvider @__avalonia_service_provider_temp)
+        {
+            var __rootInstance = new global::Avalonia.Controls.ResourceDictionary();
+            Populate(@__avalonia_service_provider_temp, __rootInstance);
+            return __rootInstance;
+        }
+    }
+}
