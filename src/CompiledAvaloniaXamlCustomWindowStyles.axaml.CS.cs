@@ -8,8 +8,8 @@ using Avalonia.Data.Converters;
 using Avalonia.Layout;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;
-using GARVEDOR.Ava.Visuals.Controls;
-using GARVEDOR.Ava.Visuals.Converters;
+using NP.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Converters;
 
 namespace CompiledAvaloniaXaml
 {
@@ -170,20 +170,23 @@ namespace CompiledAvaloniaXaml
             /// The value is set with a TemplateBinding, so it follows the templated parent's
             /// property and updates when that property changes.
             /// </summary>
-            private static void BindToTemplate(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty templateProperty)
+            internal static void BindToTemplate(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty templateProperty)
             {
                 AvaloniaObjectExtensions.Bind(target, property, new TemplateBinding(templateProperty), null);
             }
 
             /// <summary>
-            /// The converter is optional. When it is null, the value passes through unchanged.
+            /// The converter is optional. When it is null, the value passes through unchanged. A
+            /// target that is not a styled element (a row or column definition) finds the templated
+            /// parent through the anchor.
             /// </summary>
-            private static Binding CreateTemplatedParentBinding(string path, IValueConverter converter = null)
+            private static Binding CreateTemplatedParentBinding(string path, IValueConverter converter = null, StyledElement anchor = null)
             {
                 return new Binding(path)
                 {
                     RelativeSource = new RelativeSource(RelativeSourceMode.TemplatedParent),
-                    Converter = converter
+                    Converter = converter,
+                    DefaultAnchor = new WeakReference(anchor)
                 };
             }
 
@@ -212,7 +215,7 @@ namespace CompiledAvaloniaXaml
             private static void AddResizeRow(Grid grid)
             {
                 RowDefinition row = new RowDefinition();
-                AvaloniaObjectExtensions.Bind(row, RowDefinition.HeightProperty, CreateTemplatedParentBinding("ResizeMargin", ToGridLengthConverter.Instance), null);
+                AvaloniaObjectExtensions.Bind(row, RowDefinition.HeightProperty, CreateTemplatedParentBinding("ResizeMargin", ToGridLengthConverter.Instance, grid), null);
                 grid.RowDefinitions.Add(row);
             }
 
@@ -223,7 +226,7 @@ namespace CompiledAvaloniaXaml
             private static void AddResizeColumn(Grid grid)
             {
                 ColumnDefinition column = new ColumnDefinition();
-                AvaloniaObjectExtensions.Bind(column, ColumnDefinition.WidthProperty, CreateTemplatedParentBinding("ResizeMargin", ToGridLengthConverter.Instance), null);
+                AvaloniaObjectExtensions.Bind(column, ColumnDefinition.WidthProperty, CreateTemplatedParentBinding("ResizeMargin", ToGridLengthConverter.Instance, grid), null);
                 grid.ColumnDefinitions.Add(column);
             }
 

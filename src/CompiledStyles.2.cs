@@ -6,8 +6,8 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Data;
 using Avalonia.Input;
 using Avalonia.Layout;
-using GARVEDOR.Ava.Visuals.Behaviors;
-using GARVEDOR.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Behaviors;
+using NP.Ava.Visuals.Controls;
 
 namespace CompiledAvaloniaXaml
 {

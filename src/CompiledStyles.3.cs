@@ -5,8 +5,8 @@ using Avalonia.Controls.Shapes;
 using Avalonia.Data;
 using Avalonia.Layout;
 using Avalonia.Media;
-using GARVEDOR.Ava.Visuals.Controls;
-using GARVEDOR.Ava.Visuals.Converters;
+using NP.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Converters;
 
 namespace CompiledAvaloniaXaml
 {
@@ -37,12 +37,12 @@ namespace CompiledAvaloniaXaml
 
                 // the ring between the outer and the inner circle
                 var outerEllipse = new EllipseGeometry();
-                AvaloniaObjectExtensions.Bind(outerEllipse, EllipseGeometry.RadiusXProperty, PieSegmentBinding("OuterRadius"), null);
-                AvaloniaObjectExtensions.Bind(outerEllipse, EllipseGeometry.RadiusYProperty, PieSegmentBinding("OuterRadius"), null);
+                AvaloniaObjectExtensions.Bind(outerEllipse, EllipseGeometry.RadiusXProperty, PieSegmentBinding("OuterRadius", path), null);
+                AvaloniaObjectExtensions.Bind(outerEllipse, EllipseGeometry.RadiusYProperty, PieSegmentBinding("OuterRadius", path), null);
 
                 var innerEllipse = new EllipseGeometry();
-                AvaloniaObjectExtensions.Bind(innerEllipse, EllipseGeometry.RadiusXProperty, PieSegmentBinding("InnerRadius"), null);
-                AvaloniaObjectExtensions.Bind(innerEllipse, EllipseGeometry.RadiusYProperty, PieSegmentBinding("InnerRadius"), null);
+                AvaloniaObjectExtensions.Bind(innerEllipse, EllipseGeometry.RadiusXProperty, PieSegmentBinding("InnerRadius", path), null);
+                AvaloniaObjectExtensions.Bind(innerEllipse, EllipseGeometry.RadiusYProperty, PieSegmentBinding("InnerRadius", path), null);
 
                 var ring = new CombinedGeometry();
                 // Exclude removes Geometry2 from Geometry1, so the outer ellipse must stay
@@ -62,8 +62,8 @@ namespace CompiledAvaloniaXaml
                     firstSegment,
                     LineSegment.PointProperty,
                     AngleToPointBinding(
-                        PieSegmentBinding("StartAngle"),
-                        PieSegmentBinding("OuterRadius")),
+                        PieSegmentBinding("StartAngle", path),
+                        PieSegmentBinding("OuterRadius", path)),
                     null);
                 figure.Segments.Add(firstSegment);
 
@@ -76,9 +76,9 @@ namespace CompiledAvaloniaXaml
                     secondSegment,
                     LineSegment.PointProperty,
                     AngleToPointBinding(
-                        PieSegmentBinding("StartAngle"),
-                        PieSegmentBinding("OuterRadius"),
-                        PieSegmentBinding("EndAngle"),
+                        PieSegmentBinding("StartAngle", path),
+                        PieSegmentBinding("OuterRadius", path),
+                        PieSegmentBinding("EndAngle", path),
                         new Binding { Source = "0.333" }),
                     null);
                 figure.Segments.Add(secondSegment);
@@ -88,9 +88,9 @@ namespace CompiledAvaloniaXaml
                     thirdSegment,
                     LineSegment.PointProperty,
                     AngleToPointBinding(
-                        PieSegmentBinding("StartAngle"),
-                        PieSegmentBinding("OuterRadius"),
-                        PieSegmentBinding("EndAngle"),
+                        PieSegmentBinding("StartAngle", path),
+                        PieSegmentBinding("OuterRadius", path),
+                        PieSegmentBinding("EndAngle", path),
                         new Binding { Source = "0.666" }),
                     null);
                 figure.Segments.Add(thirdSegment);
@@ -100,8 +100,8 @@ namespace CompiledAvaloniaXaml
                     fourthSegment,
                     LineSegment.PointProperty,
                     AngleToPointBinding(
-                        PieSegmentBinding("EndAngle"),
-                        PieSegmentBinding("OuterRadius")),
+                        PieSegmentBinding("EndAngle", path),
+                        PieSegmentBinding("OuterRadius", path)),
                     null);
                 figure.Segments.Add(fourthSegment);
 
@@ -122,13 +122,15 @@ namespace CompiledAvaloniaXaml
             }
 
             /// <summary>
-            /// Geometry objects look up the PieSegment ancestor through the visual tree. Only the
-            /// Path itself uses TemplatedParent.
+            /// Geometry objects look up the PieSegment ancestor through the visual tree, from the
+            /// anchor (the Path), since they are not in the tree themselves. Only the Path itself
+            /// uses TemplatedParent.
             /// </summary>
-            private static Binding PieSegmentBinding(string propertyPath)
+            private static Binding PieSegmentBinding(string propertyPath, Visual anchor)
             {
                 return new Binding(propertyPath)
                 {
+                    DefaultAnchor = new WeakReference(anchor),
                     RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor)
                     {
                         AncestorType = typeof(PieSegment)

@@ -9,7 +9,7 @@ using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Media;
-using GARVEDOR.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Controls;
 
 namespace CompiledAvaloniaXaml
 {

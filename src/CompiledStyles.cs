@@ -14,10 +14,10 @@ using Avalonia.Markup.Xaml.XamlIl.Runtime;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
-using GARVEDOR.Ava.Visuals.Behaviors;
-using GARVEDOR.Ava.Visuals.Behaviors.DataGridBehaviors;
-using GARVEDOR.Ava.Visuals.Controls;
-using GARVEDOR.Ava.Visuals.Converters;
+using NP.Ava.Visuals.Behaviors;
+using NP.Ava.Visuals.Behaviors.DataGridBehaviors;
+using NP.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Converters;
 
 namespace CompiledAvaloniaXaml
 {
@@ -27,7 +27,7 @@ namespace CompiledAvaloniaXaml
         {
             // The context carries the resource path and the root, so markup extensions resolved
             // below can find resources and parents relative to this theme file.
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { ServiceSingletons.Singleton }, "avares://GARVEDOR.Ava.Visuals/Themes/ThemeStyles.axaml");
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { ServiceSingletons.Singleton }, "avares://NP.Ava.Visuals/Themes/ThemeStyles.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             // This push is balanced only by the final PopParent at the end of the method. Every
@@ -185,7 +185,7 @@ namespace CompiledAvaloniaXaml
             // This is the base for every TemplatedControl with the Theme class. The more specific
             // Theme styles that follow are added later, so they override it where they overlap.
             var themeStyle = BeginStyle(Selectors.Class(Selectors.Is(null, typeof(TemplatedControl)), "Theme"));
-            AddTemplateSetter(themeStyle, TemplatedControl.TemplateProperty, typeof(TemplatedControl), XamlClosure_65.Build);
+            AddTemplateSetter(themeStyle, TemplatedControl.TemplateProperty, typeof(TemplatedControl), BorderThemeBuilder.Build);
             AddProvidedSetter(themeStyle, TemplatedControl.BackgroundProperty, new StaticResourceExtension("ControlBackground").ProvideValue);
             AddProvidedSetter(themeStyle, TemplatedControl.BorderBrushProperty, new StaticResourceExtension("ControlBorderBrush").ProvideValue);
             AddProvidedSetter(themeStyle, TemplatedControl.ForegroundProperty, new StaticResourceExtension("PrimaryForegroundBrush").ProvideValue);
@@ -202,7 +202,7 @@ namespace CompiledAvaloniaXaml
             contentControlThemeStyle.Add(new Setter { Property = ContentControl.VerticalContentAlignmentProperty, Value = VerticalAlignment.Center });
             // MainPartTemplate is an attached property read by the template. Content controls with
             // Theme get their own main part here.
-            AddTemplateSetter(contentControlThemeStyle, AttachedProperties.MainPartTemplateProperty, null, XamlClosure_67.Build);
+            AddTemplateSetter(contentControlThemeStyle, AttachedProperties.MainPartTemplateProperty, null, ContentPresenterThemeBuilder.Build);
             EndStyle(contentControlThemeStyle);
 
             // Theme_WithIcon replaces the main part with the shared text-and-icon template and
@@ -251,7 +251,7 @@ namespace CompiledAvaloniaXaml
             styles.Add(withIconVerticalStyle);
 
             var labeledControlStyle = BeginStyle(Selectors.Is(null, typeof(LabeledControl)));
-            labeledControlStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = new ControlTemplate { TargetType = typeof(LabeledControl), Content = Deferred(XamlClosure_69.Build) } });
+            labeledControlStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = new ControlTemplate { TargetType = typeof(LabeledControl), Content = Deferred(LabeledControlTemplateBuilder.Build) } });
             AddProvidedSetter(labeledControlStyle, TemplatedControl.ForegroundProperty, new StaticResourceExtension("SecondaryForegroundBrush").ProvideValue);
             labeledControlStyle.Add(new Setter { Property = LabeledControl.HorizontalContainedControlAlignmentProperty, Value = HorizontalAlignment.Left });
             labeledControlStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(10D, 3D, 0D, 0D) });
@@ -264,7 +264,7 @@ namespace CompiledAvaloniaXaml
             comboBoxItemStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(2D, 2D, 2D, 2D) });
             comboBoxItemStyle.Add(new Setter { Property = Layoutable.HorizontalAlignmentProperty, Value = HorizontalAlignment.Stretch });
             comboBoxItemStyle.Add(new Setter { Property = ContentControl.HorizontalContentAlignmentProperty, Value = HorizontalAlignment.Left });
-            comboBoxItemStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = new ControlTemplate { Content = Deferred(XamlClosure_70.Build) } });
+            comboBoxItemStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = new ControlTemplate { Content = Deferred(ContentPresenterTemplateBuilder.Build) } });
             styles.Add(comboBoxItemStyle);
 
             // Pointer-over and selected use DynamicResource, so these item backgrounds follow
@@ -288,7 +288,7 @@ namespace CompiledAvaloniaXaml
             comboBoxStyle.Add(new Setter { Property = AttachedProperties.IconMarginProperty, Value = new Thickness(5D, 5D, 0D, 2D) });
             comboBoxStyle.Add(new Setter { Property = Layoutable.HeightProperty, Value = 26.4 });
             AddProvidedSetter(comboBoxStyle, AttachedProperties.IconDataProperty, new StaticResourceExtension("EmptyArrowDownIcon").ProvideValue);
-            AddTemplateSetter(comboBoxStyle, AttachedProperties.MainPartTemplateProperty, null, XamlClosure_72.Build);
+            AddTemplateSetter(comboBoxStyle, AttachedProperties.MainPartTemplateProperty, null, ComboBoxTemplateBuilder.Build);
             EndStyle(comboBoxStyle);
 
             var roundIndicatorStyle = BeginStyle(Selectors.Class(Selectors.OfType(null, typeof(ActionIndicator)), "RoundIndicator"));
@@ -300,7 +300,7 @@ namespace CompiledAvaloniaXaml
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.VerticalAlignmentProperty, Value = VerticalAlignment.Center });
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.WidthProperty, Value = 50D });
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.HeightProperty, Value = 50D });
-            AddTemplateSetter(roundIndicatorStyle, TemplatedControl.TemplateProperty, typeof(ActionIndicator), XamlClosure_74.Build);
+            AddTemplateSetter(roundIndicatorStyle, TemplatedControl.TemplateProperty, typeof(ActionIndicator), ArcStyleBuilder.Build);
             EndStyle(roundIndicatorStyle);
 
             // The rotation style requires IsOn to be true, so the animation runs only while the

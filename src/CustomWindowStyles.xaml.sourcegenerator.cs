@@ -4,7 +4,7 @@ namespace CompiledAvaloniaXaml {
         /// Builder for themes/customwindowstyles.axaml
         /// </summary>
         public static void PopulateCustomWindowStyles(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles obj) {
-            var __context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[]{(object)CustomWindowStylesServices.Singleton},  "avares://NP.Ava.Visuals/Themes/CustomWindowStyles.axaml");
+            var __context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[]{(object)ServiceSingletons.Singleton},  "avares://NP.Ava.Visuals/Themes/CustomWindowStyles.axaml");
             __context.RootObject = obj;
             __context.IntermediateRoot = obj;
             var xaml_stack_0 = (global::Avalonia.Styling.Styles)(obj);
@@ -210,7 +210,7 @@ namespace CompiledAvaloniaXaml {
         /// Builder for themes/overlayingpopupstyles.axaml
         /// </summary>
         public static void PopulateOverlayingPopupStyles(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles obj) {
-            var __context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[]{(object)OverlayingPopupStylesServices.Singleton},  "avares://NP.Ava.Visuals/Themes/OverlayingPopupStyles.axaml");
+            var __context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[]{(object)ServiceSingletons.Singleton},  "avares://NP.Ava.Visuals/Themes/OverlayingPopupStyles.axaml");
             __context.RootObject = obj;
             __context.IntermediateRoot = obj;
             var xaml_stack_0 = (global::Avalonia.Styling.Styles)(obj);

@@ -12,7 +12,7 @@ namespace CompiledAvaloniaXaml
             // All factories below capture this one context, so its service provider, singleton
             // array and base URI serve every geometry whenever it is built. The base URI is what
             // relative references inside the resource markup resolve against.
-            var __xamlIlContext = new global::XamlIlContext.Context<global::Avalonia.Controls.ResourceDictionary>(@__avalonia_service_provider_temp, new object[] { global::CompiledAvaloniaXaml.CompiledStyles.SingletonHolder.Singleton }, @"avares://GARVEDOR.Ava.Visuals/Themes/Geometries.axaml");
+            var __xamlIlContext = new global::XamlIlContext.Context<global::Avalonia.Controls.ResourceDictionary>(@__avalonia_service_provider_temp, new object[] { global::CompiledAvaloniaXaml.CompiledStyles.ServiceSingletons.Singleton }, @"avares://NP.Ava.Visuals/Themes/Geometries.axaml");
             // The root must be set on the context before any deferred factory can run, because the
             // factories resolve their root through this same context object.
             __xamlIlContext.RootObject = __rootInstance;
@@ -67,7 +67,7 @@ namespace CompiledAvaloniaXaml
             global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_39.Build, __xamlIlContext));
             // A name scope is attached only when the root is a styled element. For any other root
             // this block is skipped, but the scope below is still completed.
-            if (__XamlIlRoot is global::Avalonia.StyledElement ___styled_element___rootInstance)
+            if ((object)__XamlIlRoot is global::Avalonia.StyledElement ___styled_element___rootInstance)
             {
                 global::Avalonia.Controls.NameScope.SetNameScope(___styled_element___rootInstance, __xamlIlContext.AvaloniaNameScope);
             }

@@ -18,7 +18,7 @@ namespace CompiledAvaloniaXaml
     {
         public static void InitializePieSegmentStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { PieSegmentSingletons.Singleton }, "avares://NP.Ava.Visuals/Themes/PieSegmentStyles.axaml");
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { ServiceSingletons.Singleton }, "avares://NP.Ava.Visuals/Themes/PieSegmentStyles.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
 
@@ -53,7 +53,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(template);
             // The template body is built lazily through the context, so it captures the parent
             // stack pushed just above. Each use of the template builds a new control tree.
-            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(XamlClosure_42.Build, context);
+            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(PieSegmentTemplateClosure.Build, context);
             context.PopParent();
             context.PopParent();
             context.PopParent();

@@ -120,13 +120,13 @@ namespace CompiledAvaloniaXaml
             public static object Build(global::System.IServiceProvider serviceProvider)
             {
                 var arc = new Arc();
-                arc.Bind(Shape.StrokeProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty));
+                arc.Bind(Shape.StrokeProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty), BindingPriority.Template);
                 // The converter turns the Thickness into the single double that StrokeThickness
                 // takes.
                 arc.Bind(Shape.StrokeThicknessProperty, new Binding
                 {
                     Path = "BorderThickness",
-                    Converter = global::GARVEDOR.Ava.Visuals.Converters.ThicknessToDoubleConverter.Instance,
+                    Converter = global::NP.Ava.Visuals.Converters.ThicknessToDoubleConverter.Instance,
                     RelativeSource = new RelativeSource(RelativeSourceMode.TemplatedParent),
                 });
                 // Starting at 90 and sweeping 270 degrees draws three quarters of the circle,

@@ -6,8 +6,8 @@ using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
 using Avalonia.Data;
 using Avalonia.Layout;
-using GARVEDOR.Ava.Visuals.Behaviors;
-using GARVEDOR.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Behaviors;
+using NP.Ava.Visuals.Controls;
 
 namespace CompiledAvaloniaXaml
 {
@@ -25,29 +25,29 @@ namespace CompiledAvaloniaXaml
                 autoGrid.Children.Add(textGrid);
                 textGrid.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Left, BindingPriority.Template);
                 textGrid.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
-                textGrid.Bind(Layoutable.WidthProperty, new TemplateBinding(LabeledControl.TextWidthProperty));
+                textGrid.Bind(Layoutable.WidthProperty, new TemplateBinding(LabeledControl.TextWidthProperty), BindingPriority.Template);
 
                 var textBlock = new TextBlock();
                 ((ISupportInitialize)textBlock).BeginInit();
                 textGrid.Children.Add(textBlock);
-                textBlock.Bind(TextBlock.TextProperty, new TemplateBinding(LabeledControl.TextProperty));
-                textBlock.Bind(Layoutable.MaxWidthProperty, new TemplateBinding(LabeledControl.MaxTextWidthProperty));
-                textBlock.Bind(TextBlock.TextWrappingProperty, new TemplateBinding(LabeledControl.TheTextWrappingProperty));
-                textBlock.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(LabeledControl.HorizontalTextAlignmentProperty));
-                textBlock.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(LabeledControl.VerticalTextAlignmentProperty));
-                textBlock.Bind(ClassesBehavior.TheClassesProperty, new TemplateBinding(LabeledControl.TextClassesProperty));
+                textBlock.Bind(TextBlock.TextProperty, new TemplateBinding(LabeledControl.TextProperty), BindingPriority.Template);
+                textBlock.Bind(Layoutable.MaxWidthProperty, new TemplateBinding(LabeledControl.MaxTextWidthProperty), BindingPriority.Template);
+                textBlock.Bind(TextBlock.TextWrappingProperty, new TemplateBinding(LabeledControl.TheTextWrappingProperty), BindingPriority.Template);
+                textBlock.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(LabeledControl.HorizontalTextAlignmentProperty), BindingPriority.Template);
+                textBlock.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(LabeledControl.VerticalTextAlignmentProperty), BindingPriority.Template);
+                textBlock.Bind(ClassesBehavior.TheClassesProperty, new TemplateBinding(LabeledControl.TextClassesProperty), BindingPriority.Template);
                 ((ISupportInitialize)textBlock).EndInit();
                 ((ISupportInitialize)textGrid).EndInit();
 
                 var containedControl = new TemplatedControl();
                 ((ISupportInitialize)containedControl).BeginInit();
                 autoGrid.Children.Add(containedControl);
-                containedControl.Bind(TemplatedControl.TemplateProperty, new TemplateBinding(LabeledControl.ContainedControlTemplateProperty));
-                containedControl.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty));
-                containedControl.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(LabeledControl.HorizontalContainedControlAlignmentProperty));
-                containedControl.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(LabeledControl.VerticalContainedControlAlignmentProperty));
-                containedControl.Bind(AutoGrid.RowProperty, new TemplateBinding(LabeledControl.ControlRowProperty));
-                containedControl.Bind(AutoGrid.ColumnProperty, new TemplateBinding(LabeledControl.ControlColumnProperty));
+                containedControl.Bind(TemplatedControl.TemplateProperty, new TemplateBinding(LabeledControl.ContainedControlTemplateProperty), BindingPriority.Template);
+                containedControl.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty), BindingPriority.Template);
+                containedControl.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(LabeledControl.HorizontalContainedControlAlignmentProperty), BindingPriority.Template);
+                containedControl.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(LabeledControl.VerticalContainedControlAlignmentProperty), BindingPriority.Template);
+                containedControl.Bind(AutoGrid.RowProperty, new TemplateBinding(LabeledControl.ControlRowProperty), BindingPriority.Template);
+                containedControl.Bind(AutoGrid.ColumnProperty, new TemplateBinding(LabeledControl.ControlColumnProperty), BindingPriority.Template);
                 ((ISupportInitialize)containedControl).EndInit();
 
                 ((ISupportInitialize)autoGrid).EndInit();
@@ -66,15 +66,15 @@ namespace CompiledAvaloniaXaml
                 __rt_0.Name = "PART_ContentPresenter";
                 nameScope?.Register("PART_ContentPresenter", __rt_0);
                 {
-                    __rt_0.Bind(ContentPresenter.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty));
-                    __rt_0.Bind(ContentPresenter.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty));
-                    __rt_0.Bind(ContentPresenter.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty));
-                    __rt_0.Bind(ContentPresenter.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty));
-                    __rt_0.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty));
+                    __rt_0.Bind(ContentPresenter.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty), BindingPriority.Template);
+                    __rt_0.Bind(ContentPresenter.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty), BindingPriority.Template);
+                    __rt_0.Bind(ContentPresenter.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty), BindingPriority.Template);
+                    __rt_0.Bind(ContentPresenter.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty), BindingPriority.Template);
+                    __rt_0.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty), BindingPriority.Template);
                     ContentBindingSetters.ApplyContentBinding(__rt_0, BindingPriority.Template, new TemplateBinding(ContentControl.ContentProperty));
-                    __rt_0.Bind(ContentPresenter.HorizontalContentAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty));
-                    __rt_0.Bind(ContentPresenter.VerticalContentAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty));
-                    __rt_0.Bind(ContentPresenter.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty));
+                    __rt_0.Bind(ContentPresenter.HorizontalContentAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty), BindingPriority.Template);
+                    __rt_0.Bind(ContentPresenter.VerticalContentAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty), BindingPriority.Template);
+                    __rt_0.Bind(ContentPresenter.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty), BindingPriority.Template);
                 }
                 ((ISupportInitialize)__rt_0).EndInit();
                 return __rt_0;

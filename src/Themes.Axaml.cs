@@ -12,8 +12,8 @@ using Avalonia.Markup.Xaml.XamlIl.Runtime;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
-using GARVEDOR.Ava.Visuals.Behaviors;
-using GARVEDOR.Ava.Visuals.Controls;
+using NP.Ava.Visuals.Behaviors;
+using NP.Ava.Visuals.Controls;
 
 namespace CompiledAvaloniaXaml
 {
@@ -39,6 +39,11 @@ namespace CompiledAvaloniaXaml
 
         public static void PopulateButtonStyles(IServiceProvider serviceProvider, Styles styles)
         {
+            // The deferred templates below take their root object and parent stack from it.
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { ServiceSingletons.Singleton }, "avares://NP.Ava.Visuals/Themes/ButtonStyles.axaml");
+            context.RootObject = styles;
+            context.IntermediateRoot = styles;
+
             // OfType matches Button exactly, not derived types. The class-based styles below use
             // Is, so they also match subclasses.
             styles.Add(new Style(x => x.OfType<Button>())
@@ -61,7 +66,7 @@ namespace CompiledAvaloniaXaml
                     new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
                     {
                         TargetType = typeof(Button),
-                        Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(IconButtonTemplateClosure.Build, serviceProvider)
+                        Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(IconButtonTemplateClosure.Build, context)
                     })
                 }
             });
@@ -165,7 +170,7 @@ namespace CompiledAvaloniaXaml
                     new Setter(InputElement.FocusableProperty, true),
                     new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
                     {
-                        Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(ToggleButtonTemplateClosure.Build, serviceProvider)
+                        Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(ToggleButtonTemplateClosure.Build, context)
                     })
                 }
             });

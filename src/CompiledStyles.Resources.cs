@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using Avalonia.Controls;
+using Avalonia.Data.Converters;
+using Avalonia.Media;
+using Avalonia.Media.Immutable;
+using Avalonia.Styling;
+using NP.Ava.Visuals.Converters;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class CompiledStyles
+    {
+        /// <summary>The icon geometries.</summary>
+        private static ResourceDictionary gi(IServiceProvider serviceProvider) => Create(serviceProvider);
+
+        /// <summary>The default colors.</summary>
+        private static ResourceDictionary gq(IServiceProvider serviceProvider) => CreateDefaultColors(serviceProvider);
+
+        /// <summary>The button styles.</summary>
+        private static Styles gk(IServiceProvider serviceProvider) => CreateButtonStyles(serviceProvider);
+
+        /// <summary>
+        /// The brushes and converters that the theme styles and templates look up by key.
+        /// </summary>
+        private static ResourceDictionary go(IServiceProvider serviceProvider)
+        {
+            ResourceDictionary colors = gq(serviceProvider);
+            IBrush ColorBrush(string colorKey) => new ImmutableSolidColorBrush((Color)colors[colorKey]);
+            IBrush accentBrush = new ImmutableSolidColorBrush(0xFF5B9BD5);
+
+            IValueConverter Overlay(double opacity) => new FuncValueConverter<bool, double>(isOn => isOn ? opacity : 0);
+
+            return new ResourceDictionary
+            {
+                ["PrimaryForegroundBrush"] = ColorBrush("PrimaryForegroundColor"),
+                ["SecondaryForegroundBrush"] = ColorBrush("SecondaryForegroundColor"),
+                ["ControlBackground"] = ColorBrush("SectionBgColor"),
+                ["ControlBorderBrush"] = ColorBrush("SectionBorderColor"),
+                ["WindowBackgroundBrush"] = ColorBrush("WindowBgColor"),
+                ["AccentBrush"] = accentBrush,
+                ["SectionBackgroundBrush"] = ColorBrush("SectionBgColor"),
+                ["SectionBorderBrush"] = ColorBrush("SectionBorderColor"),
+                ["MostProminentBrush"] = ColorBrush("PrimaryForegroundColor"),
+                ["MostProminentInvertedBrush"] = ColorBrush("WindowBgColor"),
+
+                // A disabled control is dimmed.
+                ["IsEnabledOpacityConverter"] = new FuncValueConverter<bool, double>(isEnabled => isEnabled ? 1 : 0.5),
+
+                // The opacities of the overlay that shades a control under the pointer and, more,
+                // while pressed; TheOpacityConverter adds them up (a control without IsPressed
+                // gives the text "0.05" in its place).
+                ["PointerOverOpacityConverter"] = Overlay(0.2),
+                ["IsPressedOpacityConverter"] = Overlay(0.3),
+                ["TheOpacityConverter"] = SumConverter.Instance,
+
+                // A focused control's border takes the focus brush, any other keeps its BorderBrush.
+                ["FocusedBorderBrushConverter"] = new FuncValueConverter<bool, IBrush>(isFocused => isFocused ? accentBrush : null),
+                ["BorderBrushConverter"] = new FuncMultiValueConverter<IBrush, IBrush>(brushes => brushes.LastOrDefault(brush => brush != null))
+            };
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Reflection;
+using Avalonia.Data;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Styling;
+
+namespace CompiledAvaloniaXaml
+{
+    /// <summary>
+    /// The properties that the compiled styles provide values for; a markup extension reads the
+    /// type it has to produce from them.
+    /// </summary>
+    internal static class XamlIlHelpers
+    {
+        /// <summary>Setter.Value</summary>
+        public static PropertyInfo fu() => typeof(Setter).GetProperty(nameof(Setter.Value));
+
+        /// <summary>The binding's Converter</summary>
+        public static PropertyInfo fx() => typeof(ReflectionBindingExtension).GetProperty(nameof(ReflectionBindingExtension.Converter));
+
+        /// <summary>The binding's RelativeSource</summary>
+        public static PropertyInfo fr() => typeof(ReflectionBindingExtension).GetProperty(nameof(ReflectionBindingExtension.RelativeSource));
+
+        /// <summary>MultiBinding.Bindings</summary>
+        public static PropertyInfo ga() => typeof(MultiBinding).GetProperty(nameof(MultiBinding.Bindings));
+    }
+}
