@@ -7,6 +7,7 @@ using Avalonia.Controls.Shapes;
 using Avalonia.Controls.Templates;
 using Avalonia.Data;
 using Avalonia.Data.Converters;
+using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
@@ -105,7 +106,9 @@ namespace CompiledAvaloniaXaml
                 StylesBuilder.BindToTemplate(header, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
                 StylesBuilder.BindToTemplate(header, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
 
+                // The grid's filler column has a disabled header, which takes no filter.
                 var filter = new TextBox { Margin = new Thickness(2) };
+                StylesBuilder.BindToTemplate(filter, Visual.IsVisibleProperty, InputElement.IsEnabledProperty);
                 Grid.SetRow(filter, 1);
                 grid.Children.Add(filter);
                 return grid;
