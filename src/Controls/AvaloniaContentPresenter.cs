@@ -21,13 +21,15 @@ namespace NP.Ava.Visuals.Controls
 
         protected override void OnPropertyChanged(AvaloniaPropertyChangedEventArgs change)
         {
-            base.OnPropertyChanged(change);
-
+            // A control as Content is itself placed here unless there is a template to build from
+            // it, so Content is RealContent only while there is a template, and is taken away
+            // before the base class sees the template go.
             if (change.Property == RealContentProperty || change.Property == ContentTemplateProperty)
             {
-                // A control as Content is itself placed here unless there is a template to build from it.
                 Content = ContentTemplate == null ? null : RealContent;
             }
+
+            base.OnPropertyChanged(change);
         }
     }
 }
