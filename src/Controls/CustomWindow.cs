@@ -90,7 +90,8 @@ namespace NP.Ava.Visuals.Controls
             AvaloniaProperty.RegisterDirect<CustomWindow, bool>(nameof(CanRestore), window => window.CanRestore);
 
         /// <summary>
-        /// The state CanMaximize, which stands in for Window's setting of that name in bindings.
+        /// Window's own CanMaximize is a setting (whether the window may be maximized at all);
+        /// this one is the state that the maximize button is shown by.
         /// </summary>
         public static new readonly DirectProperty<CustomWindow, bool> CanMaximizeProperty =
             AvaloniaProperty.RegisterDirect<CustomWindow, bool>(nameof(CanMaximize), window => window.CanMaximize);
@@ -262,6 +263,7 @@ namespace NP.Ava.Visuals.Controls
             {
                 header.PointerPressed += (_, pressed) =>
                 {
+                    // The second press of a double tap starts no move, so the tap reaches the header.
                     if (pressed.ClickCount == 1 && pressed.GetCurrentPoint(this).Properties.IsLeftButtonPressed)
                     {
                         BeginMoveDrag(pressed);

@@ -3,6 +3,7 @@ using Avalonia;
 using Avalonia.Headless;
 using Avalonia.Markup.Xaml.Styling;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media;
 using Avalonia.Styling;
 using Avalonia.Themes.Fluent;
 using CompiledAvaloniaXaml;
@@ -19,6 +20,8 @@ namespace NP.Ava.Visuals.Tests
         public static AppBuilder BuildAvaloniaApp() =>
             AppBuilder.Configure<TestApp>()
                 .UseSkia()
+                .WithInterFont()
+                .With(new FontManagerOptions { DefaultFamilyName = "fonts:Inter#Inter" })
                 .UseHeadless(new AvaloniaHeadlessPlatformOptions { UseHeadlessDrawing = false });
 
         public override void Initialize()

@@ -9,9 +9,9 @@ using Avalonia.Data;
 namespace NP.Ava.Visuals.Behaviors.DataGridBehaviors
 {
     /// <summary>
-    /// While on, a DataGrid shows only the rows whose value in each column contains the text of
-    /// that column's filter box (a TextBox in the column header's template); an empty box filters
-    /// nothing.
+    /// While on, a DataGrid shows only the rows whose value in each column contains, ignoring case,
+    /// the text of that column's filter box (a TextBox in the column header's template); an empty
+    /// box filters nothing.
     /// </summary>
     public static class DataGridColumnManipulationBehavior
     {
@@ -45,6 +45,7 @@ namespace NP.Ava.Visuals.Behaviors.DataGridBehaviors
                 return;
             }
 
+            // A header shows its column's Header.
             var filters = headers.Children.OfType<DataGridColumnHeader>()
                 .Select(header => (Path: PathOf(grid.Columns.FirstOrDefault(column => Equals(column.Header, header.Content))),
                                    Text: header.GetTemplateChildren().OfType<TextBox>().FirstOrDefault()?.Text))
