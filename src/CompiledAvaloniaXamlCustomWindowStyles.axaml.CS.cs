@@ -160,7 +160,7 @@ namespace CompiledAvaloniaXaml
             /// The Name is always set, even when nameScope is null. Registration is skipped in that
             /// case, so lookups by name in the scope fail, but the element keeps its Name.
             /// </summary>
-            private static void RegisterName(INameScope nameScope, StyledElement element, string name)
+            internal static void RegisterName(INameScope nameScope, StyledElement element, string name)
             {
                 element.Name = name;
                 nameScope?.Register(name, element);

@@ -29,8 +29,6 @@ namespace CompiledAvaloniaXaml
             IBrush ColorBrush(string colorKey) => new ImmutableSolidColorBrush((Color)colors[colorKey]);
             IBrush accentBrush = new ImmutableSolidColorBrush(0xFF5B9BD5);
 
-            IValueConverter Overlay(double opacity) => new FuncValueConverter<bool, double>(isOn => isOn ? opacity : 0);
-
             return new ResourceDictionary
             {
                 ["PrimaryForegroundBrush"] = ColorBrush("PrimaryForegroundColor"),
@@ -45,13 +43,13 @@ namespace CompiledAvaloniaXaml
                 ["MostProminentInvertedBrush"] = ColorBrush("WindowBgColor"),
 
                 // A disabled control is dimmed.
-                ["IsEnabledOpacityConverter"] = new FuncValueConverter<bool, double>(isEnabled => isEnabled ? 1 : 0.5),
+                ["IsEnabledOpacityConverter"] = OpacityConverter(1, 0.5),
 
                 // The opacities of the overlay that shades a control under the pointer and, more,
                 // while pressed; TheOpacityConverter adds them up (a control without IsPressed
                 // gives the text "0.05" in its place).
-                ["PointerOverOpacityConverter"] = Overlay(0.2),
-                ["IsPressedOpacityConverter"] = Overlay(0.3),
+                ["PointerOverOpacityConverter"] = OpacityConverter(0.2, 0),
+                ["IsPressedOpacityConverter"] = OpacityConverter(0.3, 0),
                 ["TheOpacityConverter"] = SumConverter.Instance,
 
                 // A focused control's border takes the focus brush, any other keeps its BorderBrush.

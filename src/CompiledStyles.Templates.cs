@@ -25,12 +25,6 @@ namespace CompiledAvaloniaXaml
         private static IValueConverter OpacityConverter(double whenTrue, double whenFalse) =>
             new FuncValueConverter<bool, double>(value => value ? whenTrue : whenFalse);
 
-        private static void RegisterName(INameScope nameScope, StyledElement element, string name)
-        {
-            element.Name = name;
-            nameScope?.Register(name, element);
-        }
-
         private partial class AutoGridBuilders
         {
             /// <summary>
@@ -72,14 +66,14 @@ namespace CompiledAvaloniaXaml
                 var nameScope = serviceProvider?.GetService(typeof(INameScope)) as INameScope;
 
                 var border = new Border();
-                RegisterName(nameScope, border, "border");
+                StylesBuilder.RegisterName(nameScope, border, "border");
                 StylesBuilder.BindToTemplate(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
                 StylesBuilder.BindToTemplate(border, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
                 StylesBuilder.BindToTemplate(border, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
                 StylesBuilder.BindToTemplate(border, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
 
                 var checkMark = new Path { Stretch = Avalonia.Media.Stretch.Uniform };
-                RegisterName(nameScope, checkMark, "checkMark");
+                StylesBuilder.RegisterName(nameScope, checkMark, "checkMark");
                 checkMark.Bind(Path.DataProperty, new DynamicResourceExtension("CheckMark"));
                 StylesBuilder.BindToTemplate(checkMark, Shape.FillProperty, TemplatedControl.ForegroundProperty);
                 border.Child = checkMark;
@@ -134,22 +128,22 @@ namespace CompiledAvaloniaXaml
                 border.Child = grid;
 
                 var columnHeaders = new DataGridColumnHeadersPresenter();
-                RegisterName(nameScope, columnHeaders, "PART_ColumnHeadersPresenter");
+                StylesBuilder.RegisterName(nameScope, columnHeaders, "PART_ColumnHeadersPresenter");
                 grid.Children.Add(columnHeaders);
 
                 var rows = new DataGridRowsPresenter();
-                RegisterName(nameScope, rows, "PART_RowsPresenter");
+                StylesBuilder.RegisterName(nameScope, rows, "PART_RowsPresenter");
                 Grid.SetRow(rows, 1);
                 grid.Children.Add(rows);
 
                 var verticalScrollBar = new ScrollBar { Orientation = Orientation.Vertical };
-                RegisterName(nameScope, verticalScrollBar, "PART_VerticalScrollbar");
+                StylesBuilder.RegisterName(nameScope, verticalScrollBar, "PART_VerticalScrollbar");
                 Grid.SetRow(verticalScrollBar, 1);
                 Grid.SetColumn(verticalScrollBar, 1);
                 grid.Children.Add(verticalScrollBar);
 
                 var horizontalScrollBar = new ScrollBar { Orientation = Orientation.Horizontal };
-                RegisterName(nameScope, horizontalScrollBar, "PART_HorizontalScrollbar");
+                StylesBuilder.RegisterName(nameScope, horizontalScrollBar, "PART_HorizontalScrollbar");
                 Grid.SetRow(horizontalScrollBar, 2);
                 grid.Children.Add(horizontalScrollBar);
                 return border;
