@@ -78,8 +78,7 @@ namespace NP.Ava.Visuals.Tests
             button.SetValue(CallAction.MethodNameProperty, nameof(Actions.Act));
             Show(button);
 
-            _window.MouseDown(CenterOf(button), MouseButton.Left);
-            _window.MouseUp(CenterOf(button), MouseButton.Left);
+            _window.Click(button, new Point(5, 5));
 
             Assert.Equal(1, actions.Calls);
             Assert.Contains("HeaderIconButton", button.Classes);
@@ -114,8 +113,7 @@ namespace NP.Ava.Visuals.Tests
             Assert.False(checkMark.IsVisible);
             Assert.NotNull(checkMark.Data);
 
-            _window.MouseDown(CenterOf(button), MouseButton.Left);
-            _window.MouseUp(CenterOf(button), MouseButton.Left);
+            _window.Click(button, new Point(5, 5));
             Assert.True(button.IsChecked);
             Assert.True(checkMark.IsVisible);
             Assert.NotEqual(restingBorder, border.BorderBrush);

@@ -33,16 +33,9 @@ namespace NP.Ava.Visuals.Tests
                 .ToArray();
         }
 
-        private void Click(Visual target)
-        {
-            Point point = target.TranslatePoint(new Point(5, 5), _window).Value;
-            _window.MouseDown(point, MouseButton.Left);
-            _window.MouseUp(point, MouseButton.Left);
-        }
-
         private void Type(TextBox box, string text)
         {
-            Click(box);
+            _window.Click(box, new Point(5, 5));
             _window.KeyTextInput(text);
         }
 
@@ -87,8 +80,7 @@ namespace NP.Ava.Visuals.Tests
             ShowFilterBoxes();
             DataGridColumnHeader nameHeader = _grid.GetVisualDescendants().OfType<DataGridColumnHeader>().First();
 
-            Click(nameHeader);
-            Click(nameHeader);
+            _window.Click(nameHeader, new Point(5, 5), clicks: 2);
 
             Assert.Equal(new[] { "Carl", "Bob", "Ann" }, ShownNames());
         }

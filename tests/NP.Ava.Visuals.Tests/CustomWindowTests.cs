@@ -1,9 +1,7 @@
 using System.Linq;
 using Avalonia;
 using Avalonia.Controls;
-using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
-using Avalonia.Input;
 using Avalonia.Media;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
@@ -24,17 +22,6 @@ namespace NP.Ava.Visuals.Tests
 
         private static T Part<T>(Window window, string name) where T : Control =>
             window.GetVisualDescendants().OfType<T>().Single(part => part.Name == name);
-
-        private static void Click(Window window, Control target, int clicks = 1)
-        {
-            Point point = target.TranslatePoint(new Point(10, 10), window).Value;
-
-            for (int i = 0; i < clicks; i++)
-            {
-                window.MouseDown(point, MouseButton.Left);
-                window.MouseUp(point, MouseButton.Left);
-            }
-        }
 
         private static bool[] ButtonsShown(Window window) =>
             new[] { "MinimizeButton", "RestoreButton", "MaximizeButton", "CloseButton" }.Select(name => Part<Button>(window, name).IsVisible).ToArray();
@@ -65,19 +52,19 @@ namespace NP.Ava.Visuals.Tests
         {
             CustomWindow window = ShowPlainWindow();
 
-            Click(window, Part<Button>(window, "MaximizeButton"));
+            window.Click(Part<Button>(window, "MaximizeButton"), new Point(10, 10));
             Assert.Equal(WindowState.Maximized, window.WindowState);
             Assert.Equal(new[] { true, true, false, true }, ButtonsShown(window));
 
-            Click(window, Part<Button>(window, "RestoreButton"));
+            window.Click(Part<Button>(window, "RestoreButton"), new Point(10, 10));
             Assert.Equal(WindowState.Normal, window.WindowState);
             Assert.Equal(new[] { true, false, true, true }, ButtonsShown(window));
 
-            Click(window, Part<Button>(window, "MinimizeButton"));
+            window.Click(Part<Button>(window, "MinimizeButton"), new Point(10, 10));
             Assert.Equal(WindowState.Minimized, window.WindowState);
 
             window.WindowState = WindowState.Normal;
-            Click(window, Part<Button>(window, "CloseButton"));
+            window.Click(Part<Button>(window, "CloseButton"), new Point(10, 10));
             Assert.False(window.IsVisible);
         }
 
@@ -85,16 +72,16 @@ namespace NP.Ava.Visuals.Tests
         public void DoubleTapOnTheHeaderMaximizesAndRestoresButNotOnTheButtons()
         {
             CustomWindow window = ShowPlainWindow();
-            Click(window, Part<Grid>(window, "PART_HeaderContainer"), clicks: 2);
+            window.Click(Part<Grid>(window, "PART_HeaderContainer"), new Point(10, 10), clicks: 2);
             Assert.Equal(WindowState.Maximized, window.WindowState);
 
-            Click(window, Part<Grid>(window, "PART_HeaderContainer"), clicks: 2);
+            window.Click(Part<Grid>(window, "PART_HeaderContainer"), new Point(10, 10), clicks: 2);
             Assert.Equal(WindowState.Normal, window.WindowState);
 
             // A button that does nothing when clicked, so that both clicks reach it.
             Button minimize = Part<Button>(window, "MinimizeButton");
             minimize.SetValue(CallAction.MethodNameProperty, null);
-            Click(window, minimize, clicks: 2);
+            window.Click(minimize, new Point(10, 10), clicks: 2);
             Assert.Equal(WindowState.Normal, window.WindowState);
         }
     }

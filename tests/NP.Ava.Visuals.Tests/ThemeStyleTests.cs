@@ -4,11 +4,8 @@ using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Shapes;
 using Avalonia.Controls.Templates;
-using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
-using Avalonia.Input;
 using Avalonia.Media;
-using Avalonia.Threading;
 using Avalonia.VisualTree;
 using NP.Ava.Visuals.Controls;
 using Xunit;
@@ -22,14 +19,6 @@ namespace NP.Ava.Visuals.Tests
             var window = new Window { Width = 400, Height = 300, Content = content };
             window.Show();
             return window;
-        }
-
-        private static void Click(Window window, Visual target, Point at)
-        {
-            Point point = target.TranslatePoint(at, window).Value;
-            window.MouseDown(point, MouseButton.Left);
-            window.MouseUp(point, MouseButton.Left);
-            Dispatcher.UIThread.RunJobs();
         }
 
         private static Button ShowButtonWithIcon(string iconClass)
@@ -88,13 +77,13 @@ namespace NP.Ava.Visuals.Tests
             var comboBox = new NpComboBox { Classes = { "Theme" }, Width = 120, ItemsSource = new[] { "One", "Two", "Three" }, SelectedIndex = 0 };
             Window window = Show(comboBox);
 
-            Click(window, comboBox, new Point(60, 13));
+            window.Click(comboBox, new Point(60, 13));
             Assert.True(comboBox.IsDropDownOpen);
             ComboBoxItem[] items = comboBox.GetVisualDescendants().OfType<Popup>().Single().Child
                 .GetVisualDescendants().OfType<ComboBoxItem>().ToArray();
             Assert.Equal(new object[] { "One", "Two", "Three" }, items.Select(item => item.Content));
 
-            Click(window, items[2], new Point(5, 5));
+            window.Click(items[2], new Point(5, 5));
 
             Assert.Equal("Three", comboBox.SelectedItem);
             Assert.False(comboBox.IsDropDownOpen);
