@@ -142,7 +142,7 @@ namespace CompiledAvaloniaXaml
             // the resource is used.
             resources.AddDeferred("TextAndIconDataTemplate", XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(AutoGridBuilders.Build, context));
             context.PopParent();
-            styles.Resources = resources;
+            styles.Resources.MergedDictionaries.Add(resources);
 
             // Text blocks ignore hit testing, so clicks fall through to the control that contains
             // them.

@@ -5,8 +5,11 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Shapes;
 using Avalonia.Controls.Templates;
 using Avalonia.Headless.XUnit;
+using Avalonia.Markup.Xaml.XamlIl.Runtime;
 using Avalonia.Media;
+using Avalonia.Styling;
 using Avalonia.VisualTree;
+using CompiledAvaloniaXaml;
 using NP.Ava.Visuals.Controls;
 using Xunit;
 
@@ -104,6 +107,18 @@ namespace NP.Ava.Visuals.Tests
             indicator.IsOn = false;
 
             Assert.False(indicator.IsVisible);
+        }
+
+        [AvaloniaFact]
+        public void ThemeStylesHoldTheColorsBesideTheIconsAndBrushes()
+        {
+            var styles = new Styles();
+            CompiledStyles.PopulateThemeStyles(XamlIlRuntimeHelpers.CreateRootServiceProviderV2(), styles);
+
+            Assert.True(styles.TryGetResource("WindowBgColor", null, out object color));
+            Assert.Equal(Colors.White, color);
+            Assert.True(styles.TryGetResource("CheckMark", null, out _));
+            Assert.True(styles.TryGetResource("AccentBrush", null, out _));
         }
 
         [AvaloniaFact]
