@@ -4,28 +4,18 @@ using Avalonia.Controls;
 using Avalonia.Data.Converters;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;
-using Avalonia.Styling;
 using NP.Ava.Visuals.Converters;
 
 namespace CompiledAvaloniaXaml
 {
     public partial class CompiledStyles
     {
-        /// <summary>The icon geometries.</summary>
-        private static ResourceDictionary gi(IServiceProvider serviceProvider) => Create(serviceProvider);
-
-        /// <summary>The default colors.</summary>
-        private static ResourceDictionary gq(IServiceProvider serviceProvider) => CreateDefaultColors(serviceProvider);
-
-        /// <summary>The button styles.</summary>
-        private static Styles gk(IServiceProvider serviceProvider) => CreateButtonStyles(serviceProvider);
-
         /// <summary>
         /// The brushes and converters that the theme styles and templates look up by key.
         /// </summary>
-        private static ResourceDictionary go(IServiceProvider serviceProvider)
+        private static ResourceDictionary CreateBrushesAndConverters(IServiceProvider serviceProvider)
         {
-            ResourceDictionary colors = gq(serviceProvider);
+            ResourceDictionary colors = CreateDefaultColors(serviceProvider);
             IBrush ColorBrush(string colorKey) => new ImmutableSolidColorBrush((Color)colors[colorKey]);
             IBrush accentBrush = new ImmutableSolidColorBrush(0xFF5B9BD5);
 

@@ -76,7 +76,7 @@ namespace CompiledAvaloniaXaml
                 var setter = new Setter();
                 context.PushParent(setter);
                 setter.Property = property;
-                setter.Value = Provide(provideValue, XamlIlHelpers.fu());
+                setter.Value = Provide(provideValue, XamlIlHelpers.SetterValueProperty());
                 context.PopParent();
                 style.Add(setter);
             }
@@ -93,13 +93,13 @@ namespace CompiledAvaloniaXaml
                 binding.Path = path;
                 if (converterKey != null)
                 {
-                    binding.Converter = (IValueConverter)Provide(new StaticResourceExtension(converterKey).ProvideValue, XamlIlHelpers.fx());
+                    binding.Converter = (IValueConverter)Provide(new StaticResourceExtension(converterKey).ProvideValue, XamlIlHelpers.BindingConverterProperty());
                 }
-                binding.RelativeSource = Provide(new RelativeSourceExtension(RelativeSourceMode.Self).ProvideValue, XamlIlHelpers.fr());
+                binding.RelativeSource = Provide(new RelativeSourceExtension(RelativeSourceMode.Self).ProvideValue, XamlIlHelpers.BindingRelativeSourceProperty());
                 // The binding is popped before ProvideValue, so the setter, not the binding, is
                 // the parent when the final value is produced.
                 context.PopParent();
-                setter.Value = Provide(binding.ProvideValue, XamlIlHelpers.fu());
+                setter.Value = Provide(binding.ProvideValue, XamlIlHelpers.SetterValueProperty());
                 context.PopParent();
                 style.Add(setter);
             }
@@ -129,15 +129,15 @@ namespace CompiledAvaloniaXaml
             // Resources resolved through StaticResource below are looked up while building. So the
             // merged dictionaries must be attached to styles.Resources before any style that
             // references them.
-            firstResources.MergedDictionaries.Add((IResourceProvider)go(RootProvider()));
-            firstResources.MergedDictionaries.Add((IResourceProvider)gq(RootProvider()));
+            firstResources.MergedDictionaries.Add(CreateBrushesAndConverters(RootProvider()));
+            firstResources.MergedDictionaries.Add(CreateDefaultColors(RootProvider()));
             context.PopParent();
             styles.Resources = firstResources;
 
             var resources = new ResourceDictionary();
             context.PushParent(resources);
-            resources.MergedDictionaries.Add((IResourceProvider)gi(RootProvider()));
-            resources.MergedDictionaries.Add((IResourceProvider)go(RootProvider()));
+            resources.MergedDictionaries.Add(Create(RootProvider()));
+            resources.MergedDictionaries.Add(CreateBrushesAndConverters(RootProvider()));
             // TextAndIconDataTemplate is registered as deferred, so its content is built each time
             // the resource is used.
             resources.AddDeferred("TextAndIconDataTemplate", XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(AutoGridBuilders.Build, context));
@@ -222,11 +222,11 @@ namespace CompiledAvaloniaXaml
             var fontSizeBinding = new ReflectionBindingExtension();
             context.PushParent(fontSizeBinding);
             fontSizeBinding.Path = "FontSize";
-            fontSizeBinding.RelativeSource = Provide(new RelativeSourceExtension(RelativeSourceMode.Self).ProvideValue, XamlIlHelpers.fr());
+            fontSizeBinding.RelativeSource = Provide(new RelativeSourceExtension(RelativeSourceMode.Self).ProvideValue, XamlIlHelpers.BindingRelativeSourceProperty());
             context.PopParent();
             // The inner binding is provided with the MultiBinding as its parent, so it is produced
             // as a child binding and not as a setter value.
-            iconHeightBinding.Bindings.Add(Provide(fontSizeBinding.ProvideValue, XamlIlHelpers.ga()));
+            iconHeightBinding.Bindings.Add(Provide(fontSizeBinding.ProvideValue, XamlIlHelpers.MultiBindingBindingsProperty()));
             context.PopParent();
             iconHeightSetter.Value = iconHeightBinding;
             context.PopParent();

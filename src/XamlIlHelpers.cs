@@ -12,15 +12,15 @@ namespace CompiledAvaloniaXaml
     internal static class XamlIlHelpers
     {
         /// <summary>Setter.Value</summary>
-        public static PropertyInfo fu() => typeof(Setter).GetProperty(nameof(Setter.Value));
+        public static PropertyInfo SetterValueProperty() => typeof(Setter).GetProperty(nameof(Setter.Value));
 
         /// <summary>The binding's Converter</summary>
-        public static PropertyInfo fx() => typeof(ReflectionBindingExtension).GetProperty(nameof(ReflectionBindingExtension.Converter));
+        public static PropertyInfo BindingConverterProperty() => typeof(ReflectionBindingExtension).GetProperty(nameof(ReflectionBindingExtension.Converter));
 
         /// <summary>The binding's RelativeSource</summary>
-        public static PropertyInfo fr() => typeof(ReflectionBindingExtension).GetProperty(nameof(ReflectionBindingExtension.RelativeSource));
+        public static PropertyInfo BindingRelativeSourceProperty() => typeof(ReflectionBindingExtension).GetProperty(nameof(ReflectionBindingExtension.RelativeSource));
 
         /// <summary>MultiBinding.Bindings</summary>
-        public static PropertyInfo ga() => typeof(MultiBinding).GetProperty(nameof(MultiBinding.Bindings));
+        public static PropertyInfo MultiBindingBindingsProperty() => typeof(MultiBinding).GetProperty(nameof(MultiBinding.Bindings));
     }
 }
