@@ -22,49 +22,49 @@ namespace CompiledAvaloniaXaml
             // on its first lookup rather than during Populate. Keys are matched by exact string,
             // so renaming one breaks every lookup that uses the old name.
             __rootInstance.AddDeferred(@"MinimizeIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_18.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.MinimizeIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"MaximizeIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_19.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.MaximizeIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"ArrowLeftIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_20.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.ArrowLeftIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"ArrowUpIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_21.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.ArrowUpIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"ArrowRightIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_22.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.ArrowRightIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"ArrowDownIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_23.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.ArrowDownIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"EmptyArrowLeftIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_24.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.EmptyArrowLeftIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"EmptyArrowUpIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_25.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.EmptyArrowUpIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"EmptyArrowRightIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_26.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.EmptyArrowRightIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"EmptyArrowDownIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_27.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.EmptyArrowDownIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"RestoreIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_28.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.RestoreIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"CloseIcon",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_29.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.CloseIconClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"Pencil",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_30.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.PencilClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"BorderTop",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_31.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.BorderTopClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"BorderBottom",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_32.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.BorderBottomClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"BorderLeft",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_33.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.BorderLeftClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"BorderRight",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_34.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.BorderRightClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"LockClosed",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_35.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.LockClosedClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"LockOpen",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_36.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.LockOpenClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"Anchor",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_37.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.AnchorClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"Plus",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_38.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.PlusClosure.Build, __xamlIlContext));
             __rootInstance.AddDeferred(@"CheckMark",
-            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.XamlClosure_39.Build, __xamlIlContext));
+            global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<object>(global::CompiledAvaloniaXaml.CompiledStyles.CheckMarkClosure.Build, __xamlIlContext));
             // A name scope is attached only when the root is a styled element. For any other root
             // this block is skipped, but the scope below is still completed.
             if ((object)__XamlIlRoot is global::Avalonia.StyledElement ___styled_element___rootInstance)

@@ -85,7 +85,7 @@ namespace CompiledAvaloniaXaml
         /// The template of a DataGridColumnHeader with class WithFilter: the header and, under it,
         /// the box for the column's filter.
         /// </summary>
-        private class XamlClosure_75
+        private class FilterHeaderTemplateClosure
         {
             public static object Build(IServiceProvider serviceProvider)
             {
@@ -113,7 +113,7 @@ namespace CompiledAvaloniaXaml
         /// The template of a DataGrid with class WithColumnFilters: the column headers over the
         /// rows, with the scroll bars.
         /// </summary>
-        private class XamlClosure_77
+        private class ColumnFiltersGridTemplateClosure
         {
             public static object Build(IServiceProvider serviceProvider)
             {

@@ -320,7 +320,7 @@ namespace CompiledAvaloniaXaml
             // Headers get the filter template only when they carry WithFilter, and that class is
             // added by the data grid style below.
             var filterHeaderStyle = BeginStyle(Selectors.Class(Selectors.OfType(null, typeof(DataGridColumnHeader)), "WithFilter"));
-            AddTemplateSetter(filterHeaderStyle, TemplatedControl.TemplateProperty, null, XamlClosure_75.Build);
+            AddTemplateSetter(filterHeaderStyle, TemplatedControl.TemplateProperty, null, FilterHeaderTemplateClosure.Build);
             EndStyle(filterHeaderStyle);
 
             var columnFiltersStyle = BeginStyle(Selectors.Class(Selectors.OfType(null, typeof(DataGrid)), "WithColumnFilters"));
@@ -328,7 +328,7 @@ namespace CompiledAvaloniaXaml
             // WithColumnFilters, which ties this style to the header style above.
             columnFiltersStyle.Add(new Setter { Property = AddClassesToDataGridColumnHeaderBehavior.TheClassesToAddProperty, Value = "WithFilter" });
             columnFiltersStyle.Add(new Setter { Property = DataGridColumnManipulationBehavior.IsOnProperty, Value = true });
-            AddTemplateSetter(columnFiltersStyle, TemplatedControl.TemplateProperty, null, XamlClosure_77.Build);
+            AddTemplateSetter(columnFiltersStyle, TemplatedControl.TemplateProperty, null, ColumnFiltersGridTemplateClosure.Build);
             EndStyle(columnFiltersStyle);
 
             // This pops the styles collection pushed at the start, so the parent stack is empty
