@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
@@ -18,17 +17,17 @@ namespace CompiledAvaloniaXaml
             public static object Build(IServiceProvider serviceProvider)
             {
                 var autoGrid = new AutoGrid();
-                ((ISupportInitialize)autoGrid).BeginInit();
+                autoGrid.BeginInit();
 
                 var textGrid = new Grid();
-                ((ISupportInitialize)textGrid).BeginInit();
+                textGrid.BeginInit();
                 autoGrid.Children.Add(textGrid);
                 textGrid.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Left, BindingPriority.Template);
                 textGrid.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
                 textGrid.Bind(Layoutable.WidthProperty, new TemplateBinding(LabeledControl.TextWidthProperty), BindingPriority.Template);
 
                 var textBlock = new TextBlock();
-                ((ISupportInitialize)textBlock).BeginInit();
+                textBlock.BeginInit();
                 textGrid.Children.Add(textBlock);
                 textBlock.Bind(TextBlock.TextProperty, new TemplateBinding(LabeledControl.TextProperty), BindingPriority.Template);
                 textBlock.Bind(Layoutable.MaxWidthProperty, new TemplateBinding(LabeledControl.MaxTextWidthProperty), BindingPriority.Template);
@@ -36,11 +35,11 @@ namespace CompiledAvaloniaXaml
                 textBlock.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(LabeledControl.HorizontalTextAlignmentProperty), BindingPriority.Template);
                 textBlock.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(LabeledControl.VerticalTextAlignmentProperty), BindingPriority.Template);
                 textBlock.Bind(ClassesBehavior.TheClassesProperty, new TemplateBinding(LabeledControl.TextClassesProperty), BindingPriority.Template);
-                ((ISupportInitialize)textBlock).EndInit();
-                ((ISupportInitialize)textGrid).EndInit();
+                textBlock.EndInit();
+                textGrid.EndInit();
 
                 var containedControl = new TemplatedControl();
-                ((ISupportInitialize)containedControl).BeginInit();
+                containedControl.BeginInit();
                 autoGrid.Children.Add(containedControl);
                 containedControl.Bind(TemplatedControl.TemplateProperty, new TemplateBinding(LabeledControl.ContainedControlTemplateProperty), BindingPriority.Template);
                 containedControl.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty), BindingPriority.Template);
@@ -48,9 +47,9 @@ namespace CompiledAvaloniaXaml
                 containedControl.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(LabeledControl.VerticalContainedControlAlignmentProperty), BindingPriority.Template);
                 containedControl.Bind(AutoGrid.RowProperty, new TemplateBinding(LabeledControl.ControlRowProperty), BindingPriority.Template);
                 containedControl.Bind(AutoGrid.ColumnProperty, new TemplateBinding(LabeledControl.ControlColumnProperty), BindingPriority.Template);
-                ((ISupportInitialize)containedControl).EndInit();
+                containedControl.EndInit();
 
-                ((ISupportInitialize)autoGrid).EndInit();
+                autoGrid.EndInit();
                 return autoGrid;
             }
         }
@@ -61,23 +60,21 @@ namespace CompiledAvaloniaXaml
             {
                 var nameScope = serviceProvider?.GetService(typeof(INameScope)) as INameScope;
 
-                var __rt_0 = new ContentPresenter();
-                ((ISupportInitialize)__rt_0).BeginInit();
-                __rt_0.Name = "PART_ContentPresenter";
-                nameScope?.Register("PART_ContentPresenter", __rt_0);
-                {
-                    __rt_0.Bind(ContentPresenter.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty), BindingPriority.Template);
-                    __rt_0.Bind(ContentPresenter.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty), BindingPriority.Template);
-                    __rt_0.Bind(ContentPresenter.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty), BindingPriority.Template);
-                    __rt_0.Bind(ContentPresenter.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty), BindingPriority.Template);
-                    __rt_0.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty), BindingPriority.Template);
-                    ContentBindingSetters.ApplyContentBinding(__rt_0, BindingPriority.Template, new TemplateBinding(ContentControl.ContentProperty));
-                    __rt_0.Bind(ContentPresenter.HorizontalContentAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty), BindingPriority.Template);
-                    __rt_0.Bind(ContentPresenter.VerticalContentAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty), BindingPriority.Template);
-                    __rt_0.Bind(ContentPresenter.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty), BindingPriority.Template);
-                }
-                ((ISupportInitialize)__rt_0).EndInit();
-                return __rt_0;
+                var contentPresenter = new ContentPresenter();
+                contentPresenter.BeginInit();
+                contentPresenter.Name = "PART_ContentPresenter";
+                nameScope?.Register("PART_ContentPresenter", contentPresenter);
+                contentPresenter.Bind(ContentPresenter.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty), BindingPriority.Template);
+                contentPresenter.Bind(ContentPresenter.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty), BindingPriority.Template);
+                contentPresenter.Bind(ContentPresenter.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty), BindingPriority.Template);
+                contentPresenter.Bind(ContentPresenter.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty), BindingPriority.Template);
+                contentPresenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty), BindingPriority.Template);
+                ContentBindingSetters.ApplyContentBinding(contentPresenter, BindingPriority.Template, new TemplateBinding(ContentControl.ContentProperty));
+                contentPresenter.Bind(ContentPresenter.HorizontalContentAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty), BindingPriority.Template);
+                contentPresenter.Bind(ContentPresenter.VerticalContentAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty), BindingPriority.Template);
+                contentPresenter.Bind(ContentPresenter.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty), BindingPriority.Template);
+                contentPresenter.EndInit();
+                return contentPresenter;
             }
 
             private class ContentBindingSetters
@@ -90,7 +87,7 @@ namespace CompiledAvaloniaXaml
                         return;
                     }
 
-                    presenter.SetValue(ContentPresenter.ContentProperty, (object)binding, priority);
+                    presenter.SetValue(ContentPresenter.ContentProperty, binding, priority);
                 }
             }
         }

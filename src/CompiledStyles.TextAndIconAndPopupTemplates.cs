@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
@@ -42,7 +41,7 @@ namespace CompiledAvaloniaXaml
 
                     var autoGrid = new AutoGrid();
                     context.IntermediateRoot = autoGrid;
-                    ((ISupportInitialize)autoGrid).BeginInit();
+                    autoGrid.BeginInit();
                     // The binding extension resolves against the parent stack, so the grid has to
                     // be pushed before its bindings are made. It is popped only after every child
                     // is built.
@@ -54,7 +53,7 @@ namespace CompiledAvaloniaXaml
                         "$parent[TemplatedControl;1].(np:AttachedProperties.ColumnsWidths)");
 
                     var textBlock = new TextBlock();
-                    ((ISupportInitialize)textBlock).BeginInit();
+                    textBlock.BeginInit();
                     // Each child is added to the grid before EndInit, so its initialization
                     // finishes while it is already in the visual tree.
                     autoGrid.Children.Add(textBlock);
@@ -76,18 +75,18 @@ namespace CompiledAvaloniaXaml
                     // The text block is popped before the icon is added so that the stack holds
                     // only the grid again. The pushes and pops must stay balanced.
                     context.PopParent();
-                    ((ISupportInitialize)textBlock).EndInit();
+                    textBlock.EndInit();
 
                     var icon = new Path();
-                    ((ISupportInitialize)icon).BeginInit();
+                    icon.BeginInit();
                     autoGrid.Children.Add(icon);
                     // The icon's look comes only from styles that match this class, because no
                     // properties are set on it here.
                     icon.Classes.Add("IconInsideControl");
-                    ((ISupportInitialize)icon).EndInit();
+                    icon.EndInit();
 
                     context.PopParent();
-                    ((ISupportInitialize)autoGrid).EndInit();
+                    autoGrid.EndInit();
                     return autoGrid;
                 }
 
@@ -129,10 +128,10 @@ namespace CompiledAvaloniaXaml
 
                 var panel = new Panel();
                 context.IntermediateRoot = panel;
-                ((ISupportInitialize)panel).BeginInit();
+                panel.BeginInit();
 
                 var transparencyFallback = new Border();
-                ((ISupportInitialize)transparencyFallback).BeginInit();
+                transparencyFallback.BeginInit();
                 panel.Children.Add(transparencyFallback);
                 transparencyFallback.Name = "PART_TransparencyFallback";
                 // The template looks up its parts by these registered names. A renamed part would
@@ -142,17 +141,17 @@ namespace CompiledAvaloniaXaml
                 // content above it. A local value set on this border would take precedence over
                 // it.
                 transparencyFallback.SetValue(InputElement.IsHitTestVisibleProperty, false, BindingPriority.Template);
-                ((ISupportInitialize)transparencyFallback).EndInit();
+                transparencyFallback.EndInit();
 
                 var layerManager = new VisualLayerManager();
-                ((ISupportInitialize)layerManager).BeginInit();
+                layerManager.BeginInit();
                 panel.Children.Add(layerManager);
                 // As a popup layer manager it hosts the overlay layers for whatever the presenter
                 // shows.
                 layerManager.IsPopup = true;
 
                 var contentPresenter = new ContentPresenter();
-                ((ISupportInitialize)contentPresenter).BeginInit();
+                contentPresenter.BeginInit();
                 // The presenter sits inside the layer manager, so content is drawn over the
                 // click-through border, which was added first.
                 layerManager.Child = contentPresenter;
@@ -170,9 +169,9 @@ namespace CompiledAvaloniaXaml
                 contentPresenter.Bind(ContentPresenter.PaddingProperty,
                     new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
 
-                ((ISupportInitialize)contentPresenter).EndInit();
-                ((ISupportInitialize)layerManager).EndInit();
-                ((ISupportInitialize)panel).EndInit();
+                contentPresenter.EndInit();
+                layerManager.EndInit();
+                panel.EndInit();
                 return panel;
             }
 
@@ -188,7 +187,7 @@ namespace CompiledAvaloniaXaml
 
                     // This line runs only when binding is null, so it sets Content to null at the
                     // given priority instead of leaving it unset.
-                    target.SetValue(ContentPresenter.ContentProperty, (object?)binding, priority);
+                    target.SetValue(ContentPresenter.ContentProperty, binding, priority);
                 }
             }
         }
