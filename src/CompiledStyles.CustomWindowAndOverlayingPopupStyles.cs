@@ -164,7 +164,7 @@ namespace CompiledAvaloniaXaml {
             global::Avalonia.Markup.Xaml.Templates.ControlTemplate xaml_45 = (global::Avalonia.Markup.Xaml.Templates.ControlTemplate)new global::Avalonia.Markup.Xaml.Templates.ControlTemplate();
             var xaml_46 = (global::Avalonia.Markup.Xaml.Templates.ControlTemplate)(xaml_45);
             __context.PushParent(xaml_46);
-            xaml_46.Content = (object)(global::System.Func<global::System.IServiceProvider, object>)global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<global::Avalonia.Controls.Control>(StylesBuilder.Build, (global::System.IServiceProvider)__context);
+            xaml_46.Content = (object)(global::System.Func<global::System.IServiceProvider, object>)global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<global::Avalonia.Controls.Control>(CustomWindowTemplateBuilder.Build, (global::System.IServiceProvider)__context);
             __context.PopParent();
             xaml_44.Value = xaml_45;
             __context.PopParent();

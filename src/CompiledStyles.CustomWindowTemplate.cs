@@ -15,7 +15,7 @@ namespace CompiledAvaloniaXaml
 {
     public partial class CompiledStyles
     {
-        private partial class StylesBuilder
+        private partial class CustomWindowTemplateBuilder
         {
             public static object Build(IServiceProvider serviceProvider)
             {

@@ -45,8 +45,8 @@ namespace CompiledAvaloniaXaml
             public static object Build(IServiceProvider serviceProvider)
             {
                 var background = new Border();
-                StylesBuilder.BindToTemplate(background, Border.BackgroundProperty, AttachedProperties.RealBackgroundProperty);
-                StylesBuilder.BindToTemplate(background, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(background, Border.BackgroundProperty, AttachedProperties.RealBackgroundProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(background, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
 
                 background.Child = new TemplatedControl
                 {
@@ -66,16 +66,16 @@ namespace CompiledAvaloniaXaml
                 var nameScope = serviceProvider?.GetService(typeof(INameScope)) as INameScope;
 
                 var border = new Border();
-                StylesBuilder.RegisterName(nameScope, border, "border");
-                StylesBuilder.BindToTemplate(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                StylesBuilder.BindToTemplate(border, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                StylesBuilder.BindToTemplate(border, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                StylesBuilder.BindToTemplate(border, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
+                CustomWindowTemplateBuilder.RegisterName(nameScope, border, "border");
+                CustomWindowTemplateBuilder.BindToTemplate(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(border, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(border, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(border, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
 
                 var checkMark = new Path { Stretch = Avalonia.Media.Stretch.Uniform };
-                StylesBuilder.RegisterName(nameScope, checkMark, "checkMark");
+                CustomWindowTemplateBuilder.RegisterName(nameScope, checkMark, "checkMark");
                 checkMark.Bind(Path.DataProperty, new DynamicResourceExtension("CheckMark"));
-                StylesBuilder.BindToTemplate(checkMark, Shape.FillProperty, TemplatedControl.ForegroundProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(checkMark, Shape.FillProperty, TemplatedControl.ForegroundProperty);
                 border.Child = checkMark;
                 return border;
             }
@@ -90,19 +90,19 @@ namespace CompiledAvaloniaXaml
             public static object Build(IServiceProvider serviceProvider)
             {
                 var grid = new Grid { RowDefinitions = new RowDefinitions("Auto,Auto") };
-                StylesBuilder.BindToTemplate(grid, Panel.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(grid, Panel.BackgroundProperty, TemplatedControl.BackgroundProperty);
 
                 var header = new ContentPresenter();
                 grid.Children.Add(header);
-                StylesBuilder.BindToTemplate(header, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
-                StylesBuilder.BindToTemplate(header, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
-                StylesBuilder.BindToTemplate(header, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);
-                StylesBuilder.BindToTemplate(header, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
-                StylesBuilder.BindToTemplate(header, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(header, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(header, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(header, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(header, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(header, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
 
                 // The grid's filler column has a disabled header, which takes no filter.
                 var filter = new TextBox { Margin = new Thickness(2) };
-                StylesBuilder.BindToTemplate(filter, Visual.IsVisibleProperty, InputElement.IsEnabledProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(filter, Visual.IsVisibleProperty, InputElement.IsEnabledProperty);
                 Grid.SetRow(filter, 1);
                 grid.Children.Add(filter);
                 return grid;
@@ -120,30 +120,30 @@ namespace CompiledAvaloniaXaml
                 var nameScope = serviceProvider?.GetService(typeof(INameScope)) as INameScope;
 
                 var border = new Border();
-                StylesBuilder.BindToTemplate(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                StylesBuilder.BindToTemplate(border, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                StylesBuilder.BindToTemplate(border, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(border, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
+                CustomWindowTemplateBuilder.BindToTemplate(border, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
 
                 var grid = new Grid { RowDefinitions = new RowDefinitions("Auto,*,Auto"), ColumnDefinitions = new ColumnDefinitions("*,Auto") };
                 border.Child = grid;
 
                 var columnHeaders = new DataGridColumnHeadersPresenter();
-                StylesBuilder.RegisterName(nameScope, columnHeaders, "PART_ColumnHeadersPresenter");
+                CustomWindowTemplateBuilder.RegisterName(nameScope, columnHeaders, "PART_ColumnHeadersPresenter");
                 grid.Children.Add(columnHeaders);
 
                 var rows = new DataGridRowsPresenter();
-                StylesBuilder.RegisterName(nameScope, rows, "PART_RowsPresenter");
+                CustomWindowTemplateBuilder.RegisterName(nameScope, rows, "PART_RowsPresenter");
                 Grid.SetRow(rows, 1);
                 grid.Children.Add(rows);
 
                 var verticalScrollBar = new ScrollBar { Orientation = Orientation.Vertical };
-                StylesBuilder.RegisterName(nameScope, verticalScrollBar, "PART_VerticalScrollbar");
+                CustomWindowTemplateBuilder.RegisterName(nameScope, verticalScrollBar, "PART_VerticalScrollbar");
                 Grid.SetRow(verticalScrollBar, 1);
                 Grid.SetColumn(verticalScrollBar, 1);
                 grid.Children.Add(verticalScrollBar);
 
                 var horizontalScrollBar = new ScrollBar { Orientation = Orientation.Horizontal };
-                StylesBuilder.RegisterName(nameScope, horizontalScrollBar, "PART_HorizontalScrollbar");
+                CustomWindowTemplateBuilder.RegisterName(nameScope, horizontalScrollBar, "PART_HorizontalScrollbar");
                 Grid.SetRow(horizontalScrollBar, 2);
                 grid.Children.Add(horizontalScrollBar);
                 return border;
@@ -166,10 +166,10 @@ namespace CompiledAvaloniaXaml
             public static object Build(IServiceProvider serviceProvider)
             {
                 var titleOpacityConverter = (IValueConverter)ProvideStaticResource(serviceProvider, "TitleOpacityConverter");
-                return new FuncDataTemplate<CustomWindow>((window, _) => WindowStyleFactory.Build(window, titleOpacityConverter));
+                return new FuncDataTemplate<CustomWindow>((window, _) => TitleAreaBuilder.Build(window, titleOpacityConverter));
             }
 
-            private partial class WindowStyleFactory
+            private partial class TitleAreaBuilder
             {
                 public static Control Build(CustomWindow window, IValueConverter titleOpacityConverter)
                 {

@@ -18,7 +18,7 @@ namespace CompiledAvaloniaXaml
     {
         private partial class DefaultWindowTitleAreaDataTemplateClosure
         {
-            private partial class WindowStyleFactory
+            private partial class TitleAreaBuilder
             {
                 private class PathDataSetters
                 {
