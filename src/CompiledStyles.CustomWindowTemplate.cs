@@ -86,7 +86,7 @@ namespace CompiledAvaloniaXaml
                 AvaloniaObjectExtensions.Bind(backgroundBorder, Border.BorderThicknessProperty, CreateTemplatedParentBinding("BorderThickness", NoTopBorderThicknessConverter.Instance), null);
                 // The brush is null so this draws only a background. The visible outline comes
                 // from WindowBorder, which takes BorderBrush.
-                backgroundBorder.SetValue(Border.BorderBrushProperty, (IBrush)null, BindingPriority.Template);
+                backgroundBorder.SetValue(Border.BorderBrushProperty, null, BindingPriority.Template);
 
                 Grid contentGrid = new Grid();
                 contentArea.Children.Add(contentGrid);
@@ -107,7 +107,7 @@ namespace CompiledAvaloniaXaml
                 mainGrid.Children.Add(windowBorder);
                 RegisterName(nameScope, windowBorder, "WindowBorder");
                 windowBorder.SetValue(Grid.RowSpanProperty, 3, BindingPriority.Template);
-                windowBorder.SetValue(Border.BackgroundProperty, (IBrush)null, BindingPriority.Template);
+                windowBorder.SetValue(Border.BackgroundProperty, null, BindingPriority.Template);
                 // This is drawn over all three rows but ignores hit testing, so clicks reach the
                 // header and content below.
                 windowBorder.SetValue(Border.IsHitTestVisibleProperty, false, BindingPriority.Template);

@@ -125,7 +125,7 @@ namespace CompiledAvaloniaXaml
                     }
                     if (value == null)
                     {
-                        instance.SetValue(Border.BackgroundProperty, (IBrush)null, priority);
+                        instance.SetValue(Border.BackgroundProperty, null, priority);
                         return;
                     }
                     // Only a binding, a brush or null is accepted, so the
@@ -184,7 +184,7 @@ namespace CompiledAvaloniaXaml
                         AvaloniaObjectExtensions.Bind(instance, ContentPresenter.ContentProperty, binding);
                         return;
                     }
-                    instance.SetValue(ContentPresenter.ContentProperty, (object)null, priority);
+                    instance.SetValue(ContentPresenter.ContentProperty, null, priority);
                 }
             }
         }

@@ -22,28 +22,24 @@ namespace CompiledAvaloniaXaml
             {
                 private class PathDataSetters
                 {
-                    public static void ApplyDataContext(global::Avalonia.StyledElement _setterAssignTo, global::Avalonia.Data.Binding setterValue)
+                    public static void ApplyDataContext(global::Avalonia.StyledElement target, global::Avalonia.Data.Binding value)
                     {
-                        var target = _setterAssignTo; 
-                        var value = setterValue; 
                         // A binding is attached so DataContext follows its source. Because the
                         // parameter is a Binding, the plain assignment is reached only for null,
                         // which sets DataContext to null.
-                        if (setterValue is IBinding binding) 
+                        if (value is IBinding binding) 
                             target.Bind(global::Avalonia.StyledElement.DataContextProperty, binding); 
                         else target.DataContext = value;
                     }
-                    public static void ApplyPathData(global::Avalonia.Controls.Shapes.Path _setterAssignTo, object setterValue)
+                    public static void ApplyPathData(global::Avalonia.Controls.Shapes.Path target, object value)
                     {
-                        var target = _setterAssignTo; 
-                        var value = setterValue; 
                         // An unset value clears the local Data so any lower-priority value shows
                         // through; null instead stores a null geometry. Any other non-geometry
                         // value throws InvalidCastException.
-                        if (setterValue is UnsetValueType) target.ClearValue(global::Avalonia.Controls.Shapes.Path.DataProperty); 
+                        if (value is UnsetValueType) target.ClearValue(global::Avalonia.Controls.Shapes.Path.DataProperty); 
                         else if (value is IBinding binding) target.Bind(global::Avalonia.Controls.Shapes.Path.DataProperty, binding); 
                         else if (value is global::Avalonia.Media.Geometry geometry) target.Data= geometry; 
-                        else if (value is null) target.Data= (global::Avalonia.Media.Geometry)value; 
+                        else if (value is null) target.Data= null; 
                         else throw new global::System.InvalidCastException();
                     }
                 }
@@ -125,9 +121,8 @@ namespace CompiledAvaloniaXaml
 
                 private class IconDataSetters
                 {
-                    public static void ApplyIconData(global::Avalonia.AvaloniaObject _setterAssignTo, global::Avalonia.Data.BindingPriority _setterPriority, object setterValue)
+                    public static void ApplyIconData(global::Avalonia.AvaloniaObject target, global::Avalonia.Data.BindingPriority priority, object value)
                     {
-                        var target = _setterAssignTo; var priority = _setterPriority; var value = setterValue; 
                         if (value is IBinding binding) 
                             target.Bind(AttachedProperties.IconDataProperty, binding); 
                         else if (value is Geometry || value is null) 

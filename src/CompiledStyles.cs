@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using Avalonia;
 using Avalonia.Controls;
@@ -178,7 +177,7 @@ namespace CompiledAvaloniaXaml
             // content of a popup is drawn.
             var popupRootStyle = new Style { Selector = Selectors.OfType(null, typeof(PopupRoot)) };
             popupRootStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = null });
-            popupRootStyle.Add(new Setter { Property = TopLevel.TransparencyLevelHintProperty, Value = (IReadOnlyList<WindowTransparencyLevel>)new WindowTransparencyLevel[] { WindowTransparencyLevel.Transparent } });
+            popupRootStyle.Add(new Setter { Property = TopLevel.TransparencyLevelHintProperty, Value = new WindowTransparencyLevel[] { WindowTransparencyLevel.Transparent } });
             popupRootStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = new ControlTemplate { Content = Deferred(PanelTemplateBuilder.Build) } });
             styles.Add(popupRootStyle);
 
@@ -218,7 +217,7 @@ namespace CompiledAvaloniaXaml
             // icon.
             var iconHeightBinding = new MultiBinding();
             context.PushParent(iconHeightBinding);
-            iconHeightBinding.Converter = (IMultiValueConverter)SumConverter.Instance;
+            iconHeightBinding.Converter = SumConverter.Instance;
             var fontSizeBinding = new ReflectionBindingExtension();
             context.PushParent(fontSizeBinding);
             fontSizeBinding.Path = "FontSize";
@@ -308,11 +307,11 @@ namespace CompiledAvaloniaXaml
             var rotatingIndicatorStyle = new Style { Selector = Selectors.PropertyEquals(Selectors.Class(Selectors.OfType(null, typeof(ActionIndicator)), "RoundIndicator"), ActionIndicator.IsOnProperty, true) };
             // 11,000,000 ticks is 1.1 seconds per full turn. The animation repeats without end
             // while the selector matches.
-            var rotation = new Avalonia.Animation.Animation { Duration = TimeSpan.FromTicks(11000000L), IterationCount = Avalonia.Animation.IterationCount.Parse("INFINITE") };
+            var rotation = new Avalonia.Animation.Animation { Duration = TimeSpan.FromTicks(11000000L), IterationCount = Avalonia.Animation.IterationCount.Infinite };
             var fullTurn = new Avalonia.Animation.KeyFrame { Cue = Avalonia.Animation.Cue.Parse("100%", CultureInfo.InvariantCulture) };
             // The single keyframe at 100% animates RotateTransform.Angle to 360, which gives one
             // full turn per iteration. The start is taken from the current angle.
-            fullTurn.Setters.Add((Avalonia.Animation.IAnimationSetter)new Setter { Property = RotateTransform.AngleProperty, Value = 360D });
+            fullTurn.Setters.Add(new Setter { Property = RotateTransform.AngleProperty, Value = 360D });
             rotation.Children.Add(fullTurn);
             rotatingIndicatorStyle.Animations.Add(rotation);
             styles.Add(rotatingIndicatorStyle);
