@@ -94,8 +94,8 @@ namespace CompiledAvaloniaXaml
                 Setters =
                 {
                     new Setter(Visual.OpacityProperty, 0.5d),
-                    new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)),
-                    new Setter(AttachedProperties.MouseOverBrushProperty, new ImmutableSolidColorBrush(4292072403u)),
+                    new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)),
+                    new Setter(AttachedProperties.MouseOverBrushProperty, new ImmutableSolidColorBrush(Colors.LightGray)),
                     new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("MostProminentBrush")),
                     new Setter(AttachedProperties.IconWidthProperty, 12d),
                     new Setter(AttachedProperties.IconHeightProperty, 12d),
@@ -134,7 +134,7 @@ namespace CompiledAvaloniaXaml
                 Setters =
                 {
                     new Setter(Visual.OpacityProperty, 1d),
-                    new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4278190219u))
+                    new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(Colors.DarkBlue))
                 }
             });
 
@@ -160,10 +160,10 @@ namespace CompiledAvaloniaXaml
             {
                 Setters =
                 {
-                    new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)),
+                    new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)),
                     new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(1d, 1d, 1d, 1d)),
                     new Setter(TemplatedControl.PaddingProperty, new Thickness(2.5d, 2.5d, 2.5d, 2.5d)),
-                    new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(4286611584u)),
+                    new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(Colors.Gray)),
                     new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4279344858u)),
                     new Setter(Layoutable.WidthProperty, 20d),
                     new Setter(Layoutable.HeightProperty, 20d),
@@ -228,10 +228,10 @@ namespace CompiledAvaloniaXaml
         /// </summary>
         public static void PopulateDefaultColors(IServiceProvider serviceProvider, ResourceDictionary resources)
         {
-            resources.Add("WindowBgColor", Color.FromUInt32(4294967295u));
+            resources.Add("WindowBgColor", Colors.White);
             resources.Add("SectionBgColor", Color.FromUInt32(4292138196u));
             resources.Add("SectionBorderColor", Color.FromUInt32(4288124823u));
-            resources.Add("PrimaryForegroundColor", Color.FromUInt32(4278190080u));
+            resources.Add("PrimaryForegroundColor", Colors.Black);
             resources.Add("SecondaryForegroundColor", Color.FromUInt32(4280821800u));
         }
 

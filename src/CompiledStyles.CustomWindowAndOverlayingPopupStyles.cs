@@ -34,7 +34,7 @@ namespace CompiledAvaloniaXaml {
             var xaml_7 = (global::Avalonia.Styling.Style)(xaml_6);
             xaml_7.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null,typeof(global::Avalonia.Controls.Shapes.Path)),"DefaultCustomWindowMenu");
             var xaml_8 = (global::Avalonia.Styling.Style)(xaml_7);
-            xaml_8.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Shapes.Shape.FillProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(4278190080u)});
+            xaml_8.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Shapes.Shape.FillProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Black)});
             xaml_8.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Shapes.Shape.StretchProperty, Value = (object)global::Avalonia.Media.Stretch.Uniform});
             xaml_8.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Layout.Layoutable.WidthProperty, Value = (object)11d});
             xaml_8.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Layout.Layoutable.HeightProperty, Value = (object)11d});
@@ -45,7 +45,7 @@ namespace CompiledAvaloniaXaml {
             __context.PushParent(xaml_10);
             xaml_10.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.TextBlock)),"DefaultWindowTitle");
             var xaml_11 = (global::Avalonia.Styling.Style)(xaml_10);
-            xaml_11.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.TextBlock.ForegroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(4278190080u)});
+            xaml_11.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.TextBlock.ForegroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Black)});
             xaml_11.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.TextBlock.FontFamilyProperty, Value = (object)new global::Avalonia.Media.FontFamily(((global::Avalonia.Markup.Xaml.IUriContext)__context).BaseUri, "Calibri")});
             xaml_11.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.TextBlock.FontSizeProperty, Value = (object)16d});
             global::Avalonia.Styling.Style xaml_12 = (global::Avalonia.Styling.Style)xaml_11;
@@ -75,14 +75,14 @@ namespace CompiledAvaloniaXaml {
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.MenuPathClassesProperty, Value = (object)"DefaultCustomWindowMenu"});
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.WindowButtonClassesProperty, Value = (object)"WindowIconButton IconButton"});
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.ResizeMarginProperty, Value = (object)5d});
-            xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.MenuForegroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(4278190080u)});
+            xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.MenuForegroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Black)});
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Primitives.TemplatedControl.BorderThicknessProperty, Value = (object)new global::Avalonia.Thickness(1d, 1d, 1d, 1d)});
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Input.InputElement.FocusableProperty, Value = (object)false});
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Window.SystemDecorationsProperty, Value = (object)global::Avalonia.Controls.SystemDecorations.None});
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Layout.Layoutable.MinWidthProperty, Value = (object)100d});
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Layout.Layoutable.MinHeightProperty, Value = (object)100d});
             xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.TitleClassesProperty, Value = (object)"DefaultWindowTitle"});
-            xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Primitives.TemplatedControl.BorderBrushProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(4292072403u)});
+            xaml_20.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Primitives.TemplatedControl.BorderBrushProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.LightGray)});
             global::Avalonia.Styling.Setter xaml_21 = (global::Avalonia.Styling.Setter)new global::Avalonia.Styling.Setter();
             var xaml_22 = (global::Avalonia.Styling.Setter)(xaml_21);
             __context.PushParent(xaml_22);
@@ -178,10 +178,10 @@ namespace CompiledAvaloniaXaml {
             xaml_48.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.Is(null, typeof(global::NP.Ava.Visuals.Controls.CustomWindow)),"PlainCustomWindow");
             var xaml_49 = (global::Avalonia.Styling.Style)(xaml_48);
             xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Window.TitleProperty, Value = (object)"My Test Window"});
-            xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.HeaderBackgroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(uint.MaxValue)});
+            xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.HeaderBackgroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.White)});
             xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.HeaderHeightProperty, Value = (object)30d});
             xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.HeaderSeparatorHeightProperty, Value = (object)2d});
-            xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.HeaderSeparatorBrushProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(4278190080u)});
+            xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.HeaderSeparatorBrushProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Black)});
             global::Avalonia.Styling.Setter xaml_50 = (global::Avalonia.Styling.Setter)new global::Avalonia.Styling.Setter();
             var xaml_51 = (global::Avalonia.Styling.Setter)(xaml_50);
             __context.PushParent(xaml_51);
@@ -191,8 +191,8 @@ namespace CompiledAvaloniaXaml {
             xaml_49.Add((global::Avalonia.Styling.SetterBase)xaml_50);
             xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.CustomHeaderIconMarginProperty, Value = (object)new global::Avalonia.Thickness(5d, 5d, 0d, 5d)});
             xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::NP.Ava.Visuals.Controls.CustomWindow.TitleMarginProperty, Value = (object)new global::Avalonia.Thickness(5d, 5d, 5d, 5d)});
-            xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(uint.MaxValue)});
-            xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(4278190080u)});
+            xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.White)});
+            xaml_49.Add((global::Avalonia.Styling.SetterBase)new global::Avalonia.Styling.Setter(){Property = global::Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty, Value = (object)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Black)});
             __context.PopParent();
             xaml_stack_8.Add((global::Avalonia.Styling.IStyle)(xaml_47));
             __context.PopParent();

@@ -34,7 +34,7 @@ namespace CompiledAvaloniaXaml
 
                 Panel decorationPanel = new Panel();
                 root.Children.Add(decorationPanel);
-                decorationPanel.SetValue(Panel.BackgroundProperty, new ImmutableSolidColorBrush(16777215), BindingPriority.Template);
+                decorationPanel.SetValue(Panel.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 // This follows WindowDecorationMargin, so the panel covers only the area the
                 // platform reserves for decorations.
                 BindToTemplate(decorationPanel, Layoutable.MarginProperty, Window.WindowDecorationMarginProperty);
@@ -237,7 +237,7 @@ namespace CompiledAvaloniaXaml
                 RegisterName(nameScope, border, name);
                 // A handle needs a non-null background to be hit-testable in Avalonia. Without it,
                 // pointer input passes through to the content underneath.
-                border.SetValue(Border.BackgroundProperty, new ImmutableSolidColorBrush(16777215), BindingPriority.Template);
+                border.SetValue(Border.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
 
                 if (row.HasValue)
                 {

@@ -259,7 +259,7 @@ namespace CompiledAvaloniaXaml
             EndStyle(labeledControlStyle);
 
             var comboBoxItemStyle = new Style { Selector = Selectors.OfType(null, typeof(ComboBoxItem)) };
-            comboBoxItemStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(16777215U) });
+            comboBoxItemStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(Colors.Transparent) });
             comboBoxItemStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(2D, 2D, 2D, 2D) });
             comboBoxItemStyle.Add(new Setter { Property = Layoutable.HorizontalAlignmentProperty, Value = HorizontalAlignment.Stretch });
             comboBoxItemStyle.Add(new Setter { Property = ContentControl.HorizontalContentAlignmentProperty, Value = HorizontalAlignment.Left });
@@ -294,7 +294,7 @@ namespace CompiledAvaloniaXaml
             // The indicator is shown only while IsOn is true.
             AddSelfBindingSetter(roundIndicatorStyle, Visual.IsVisibleProperty, "IsOn", null);
             roundIndicatorStyle.Add(new Setter { Property = TemplatedControl.BorderThicknessProperty, Value = new Thickness(5D, 5D, 5D, 5D) });
-            roundIndicatorStyle.Add(new Setter { Property = TemplatedControl.BorderBrushProperty, Value = new ImmutableSolidColorBrush(4278190335U) });
+            roundIndicatorStyle.Add(new Setter { Property = TemplatedControl.BorderBrushProperty, Value = new ImmutableSolidColorBrush(Colors.Blue) });
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.HorizontalAlignmentProperty, Value = HorizontalAlignment.Center });
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.VerticalAlignmentProperty, Value = VerticalAlignment.Center });
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.WidthProperty, Value = 50D });
