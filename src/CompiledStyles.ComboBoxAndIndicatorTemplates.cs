@@ -115,7 +115,7 @@ namespace CompiledAvaloniaXaml
             }
         }
         
-        class ArcStyleBuilder
+        class ArcTemplateBuilder
         {
             public static object Build(global::System.IServiceProvider serviceProvider)
             {

@@ -29,10 +29,10 @@ namespace CompiledAvaloniaXaml
         {
             /// <summary>
             /// The text-and-icon template (TextAndIconDataTemplate): its content is
-            /// AutoGridStyleBuilder's grid.
+            /// AutoGridTemplateBuilder's grid.
             /// </summary>
             public static object Build(IServiceProvider serviceProvider) =>
-                new ControlTemplate { Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(AutoGridStyleBuilder.Build, serviceProvider) };
+                new ControlTemplate { Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(AutoGridTemplateBuilder.Build, serviceProvider) };
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace CompiledAvaloniaXaml
     {
         private partial class AutoGridBuilders
         {
-            private class AutoGridStyleBuilder
+            private class AutoGridTemplateBuilder
             {
                 /// <summary>
                 /// Builds the template content: a grid with a text block and an icon. Grid sizing

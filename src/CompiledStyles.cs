@@ -299,7 +299,7 @@ namespace CompiledAvaloniaXaml
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.VerticalAlignmentProperty, Value = VerticalAlignment.Center });
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.WidthProperty, Value = 50D });
             roundIndicatorStyle.Add(new Setter { Property = Layoutable.HeightProperty, Value = 50D });
-            AddTemplateSetter(roundIndicatorStyle, TemplatedControl.TemplateProperty, typeof(ActionIndicator), ArcStyleBuilder.Build);
+            AddTemplateSetter(roundIndicatorStyle, TemplatedControl.TemplateProperty, typeof(ActionIndicator), ArcTemplateBuilder.Build);
             EndStyle(roundIndicatorStyle);
 
             // The rotation style requires IsOn to be true, so the animation runs only while the
