@@ -44,8 +44,8 @@ namespace CompiledAvaloniaXaml
                 // fits the icon.
                 grid.ColumnDefinitions = new ColumnDefinitions
                 {
-                    new ColumnDefinition(new GridLength(1, GridUnitType.Star)),
-                    new ColumnDefinition(new GridLength(0, GridUnitType.Auto)),
+                    new ColumnDefinition(GridLength.Star),
+                    new ColumnDefinition(GridLength.Auto),
                 };
 
                 var contentPresenter = new ContentPresenter();

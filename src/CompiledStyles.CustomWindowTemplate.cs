@@ -48,9 +48,9 @@ namespace CompiledAvaloniaXaml
                 // Row 0 holds the header, which has no Grid.Row set. Row 1 holds the separator and
                 // row 2 holds the content. Both Auto rows collapse to 0 when the header is hidden
                 // and the separator height is 0.
-                AddRow(mainGrid, new GridLength(0, GridUnitType.Auto));
-                AddRow(mainGrid, new GridLength(0, GridUnitType.Auto));
-                AddRow(mainGrid, new GridLength(1, GridUnitType.Star));
+                AddRow(mainGrid, GridLength.Auto);
+                AddRow(mainGrid, GridLength.Auto);
+                AddRow(mainGrid, GridLength.Star);
 
                 TemplatedControl headerControl = new TemplatedControl();
                 mainGrid.Children.Add(headerControl);
@@ -131,12 +131,12 @@ namespace CompiledAvaloniaXaml
                 // ResizeMargin and whose centre takes the rest. If ResizeMargin converts to 0, the
                 // edge tracks collapse and the handles cannot be grabbed.
                 AddResizeRow(resizeGrid);
-                AddRow(resizeGrid, new GridLength(1, GridUnitType.Star));
+                AddRow(resizeGrid, GridLength.Star);
                 AddResizeRow(resizeGrid);
 
                 AddResizeColumn(resizeGrid);
                 ColumnDefinition middleColumn = new ColumnDefinition();
-                middleColumn.SetValue(ColumnDefinition.WidthProperty, new GridLength(1, GridUnitType.Star), BindingPriority.Template);
+                middleColumn.SetValue(ColumnDefinition.WidthProperty, GridLength.Star, BindingPriority.Template);
                 resizeGrid.ColumnDefinitions.Add(middleColumn);
                 AddResizeColumn(resizeGrid);
 

@@ -39,15 +39,15 @@ namespace CompiledAvaloniaXaml
                 var titleColumn = new ColumnDefinition();
                 // The two Auto columns keep the title and buttons at their natural width. The star
                 // column gets whatever width is left, so only the header content shrinks.
-                titleColumn.SetValue(ColumnDefinition.WidthProperty, new GridLength(0, GridUnitType.Auto), BindingPriority.TemplatedParent);
+                titleColumn.SetValue(ColumnDefinition.WidthProperty, GridLength.Auto, BindingPriority.TemplatedParent);
                 headerGrid.ColumnDefinitions.Add(titleColumn);
 
                 var contentColumn = new ColumnDefinition();
-                contentColumn.SetValue(ColumnDefinition.WidthProperty, new GridLength(1, GridUnitType.Star), BindingPriority.TemplatedParent);
+                contentColumn.SetValue(ColumnDefinition.WidthProperty, GridLength.Star, BindingPriority.TemplatedParent);
                 headerGrid.ColumnDefinitions.Add(contentColumn);
 
                 var buttonsColumn = new ColumnDefinition();
-                buttonsColumn.SetValue(ColumnDefinition.WidthProperty, new GridLength(0, GridUnitType.Auto), BindingPriority.TemplatedParent);
+                buttonsColumn.SetValue(ColumnDefinition.WidthProperty, GridLength.Auto, BindingPriority.TemplatedParent);
                 headerGrid.ColumnDefinitions.Add(buttonsColumn);
 
                 // No Grid.Column is set on the title presenter, so it sits in column 0.
